@@ -4,6 +4,7 @@ using System.ServiceModel;
 
 using BelveNex.Constructs.v11;
 using BelveNex.Messages.WCF;
+namespace BelveNex.BPAServer.Communications;
 
 [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
 [System.ServiceModel.ServiceContractAttribute(ConfigurationName="ICommunicationBridgeTCPServiceContract", CallbackContract=typeof(ICommunicationBridgeTCPServiceContractCallback))]

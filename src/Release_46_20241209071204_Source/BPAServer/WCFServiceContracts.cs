@@ -6,6 +6,7 @@ using System.ServiceModel.Diagnostics;
 
 using BelveNex.Constructs.v11;
 using BelveNex.Messages.WCF;
+namespace BelveNex.BPAServerProxy;
 
 [System.CodeDom.Compiler.GeneratedCode("System.ServiceModel", "4.0.0.0")]
 [ServiceContract(ConfigurationName = "ICommunicationBridgeHTTPServiceContract")]

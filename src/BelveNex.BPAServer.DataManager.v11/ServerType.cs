@@ -1,0 +1,8 @@
+namespace BelveNex.BPAServer.DataManager.v11
+{
+    public enum ServerType
+    {
+        managementServer,
+        executionServer
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace BelveNex.Constructs.v11
+{
+    [DataContract]
+    public class ExecutionServerPropertiesConstruct : ServerPropertiesBaseConstruct
+    {
+        public ExecutionServerPropertiesConstruct()
+        {
+            Type = ConstructType.ExecutionServerProperties;
+        }
+    }
+}

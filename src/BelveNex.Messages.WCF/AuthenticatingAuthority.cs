@@ -1,0 +1,10 @@
+using System.Runtime.Serialization;
+
+namespace BelveNex.Messages.WCF
+{
+    [DataContract]
+    public enum AuthenticatingAuthority
+    {
+        [EnumMember] BPAServer
+    }
+}

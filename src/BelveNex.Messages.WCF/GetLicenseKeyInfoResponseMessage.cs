@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using BelveNex.Constructs.v11.Licensing;
+
+namespace BelveNex.Messages.WCF
+{
+    [DataContract]
+    public class GetLicenseKeyInfoResponseMessage : ResponseMessageBase
+    {
+        #region Properties
+
+        [DataMember] public LicenseKeyInfo LicenseKeyInfo { get; set; }
+
+        #endregion
+    }
+}
