@@ -9,7 +9,6 @@ namespace BelveNex.Constructs.v11
     {
         #region Properties
 
-        [DataMember] public string Username { get; set; } = string.Empty;
         [DataMember] public string Password { get; set; } = string.Empty;
         [DataMember] public string WorkflowFolderID { get; set; } = string.Empty;
         [DataMember] public string TaskFolderID { get; set; } = string.Empty;

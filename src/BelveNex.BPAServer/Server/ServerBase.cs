@@ -62,6 +62,11 @@ namespace BelveNex.BPAServer
         {
             set { m_CommBridge = value; }
         }
+
+        public ServerPropertiesConstruct ServerProperties
+        {
+            set { m_ServerProperties = value; }
+        }
       
         public string ServerName
         {
@@ -123,10 +128,49 @@ namespace BelveNex.BPAServer
 
         public virtual void Start()
         {
+            if (m_DataManager == null) m_DataManager = new BPAServerDataManager();
+            m_LicenseManager = new LicensingManagerCOMWrapper();
+
+            CorrectMySqlConnectionString(m_ServerProperties);
+            string ConnectionString = m_ServerProperties.ConnectionString;
+            _stringManager.GuardedWriteToEventLog(m_EventLogSourceName, GenerateDatastoreConnectionReport(m_ServerProperties.DataStore, ConnectionString), EventLogEntryType.Information);
+            switch (m_ServerProperties.DataStore)
+            {
+                case DataStoreType.SQLServer:
+                    WaitForSQLDatabaseAvailability(ConnectionString, true);
+                    SafelyLoadSQLDatabaseData(ConnectionString);
+                    break;
+                case DataStoreType.MySql:
+                    WaitForMySqlDatabaseAvailability(ConnectionString, true);
+                    SafelyLoadMySqlDatabaseData(ConnectionString);
+                    break;
+                case DataStoreType.Oracle:
+                    WaitForOracleDatabaseAvailability(ConnectionString, true);
+                    SafelyLoadOracleDatabaseData(ConnectionString);
+                    break;
+                case DataStoreType.OleDb:
+                    WaitForOleDbDatabaseAvailability(ConnectionString, true);
+                    SafelyLoadOleDbDatabaseData(ConnectionString);
+                    break;
+            }
+            if (SHUTTING_DOWN) return;
+
+            LoadServerProperties();
+            LoadCredentialBrokerInfo();
+            LoadCredentialBrokerClientTimeout();
+
+            m_LoggingManager = new LoggingManager();
+            m_LoggingManager.DataManager = m_DataManager;
+            m_LoggingManager.LicenseManager = m_LicenseManager;
+            m_LoggingManager.CommBridge = m_CommBridge;
+            m_LoggingManager.Start();
         }
 
         public virtual void Stop()
         {
+            SHUTTING_DOWN = true;
+            if (m_LoggingManager != null) m_LoggingManager.Stop();
+            if (m_CommBridge != null) m_CommBridge.Disconnect();
         }
 
         public void EnterSuspendState()

@@ -16,6 +16,8 @@ namespace BelveNex.BPAServer
 		public BelveNexServiceBase()
 		{
 			MethodInfo initInfo = typeof(System.ServiceProcess.ServiceBase).GetMethod("Initialize", BindingFlags.Instance | BindingFlags.NonPublic);
+			if (initInfo != null) // Mono's ServiceBase has neither Initialize nor commandCallbackEx: no power-event hook there
+			{
 			initInfo.Invoke(this, new object[] { false });
 
 
@@ -23,6 +25,7 @@ namespace BelveNex.BPAServer
 			m_Forward = (Delegate)handlerEx.GetValue(this);
 			Delegate handlerTemp = Delegate.CreateDelegate(m_Forward.GetType(), this, "ServiceCallbackEx");
 			handlerEx.SetValue(this, handlerTemp);
+			}
 
 
 			//register an event handler in the application domain for 'unhandled exceptions'
@@ -96,11 +99,11 @@ namespace BelveNex.BPAServer
 
 		protected override void OnStop()
 		{
-			handlerEx.SetValue(this, null);
+			handlerEx?.SetValue(this, null);
 			if (null != m_Server && false == m_Server.ShuttingDown)
 			{
 				//Add 10 more seconds to the wait time to stop the service
-				RequestAdditionalTime(10 * 1000);
+				try { RequestAdditionalTime(10 * 1000); } catch (NotImplementedException) { } // not under Mono
 
 				m_Server.ShuttingDown = true;
 				m_Server.Stop();
