@@ -59,9 +59,9 @@ namespace BelveNex.BPAServer
                 //smart client communication port
                 string BaseTCPAddress = string.Empty;
                 if (m_UseSecurity == false)
-                    BaseTCPAddress = string.Format("net.tcp://{0}:{1}/BPAServer/CommBridge/", "0.0.0.0", m_TCPServicePort);
+                    BaseTCPAddress = string.Format("net.tcp://{0}:{1}/BPAServer/CommBridge/", "localhost", m_TCPServicePort);
                 else
-                    BaseTCPAddress = string.Format("net.tcp://{0}:{1}/BPAServer/CommBridge/", "0.0.0.0", m_TCPServicePort + SSL_OFFSET);
+                    BaseTCPAddress = string.Format("net.tcp://{0}:{1}/BPAServer/CommBridge/", "localhost", m_TCPServicePort + SSL_OFFSET);
 
                 Uri BaseTCPUri = new Uri(BaseTCPAddress);
 
@@ -95,7 +95,7 @@ namespace BelveNex.BPAServer
                 }
 
                 // DO NOT set this to false
-                tcp.ReliableSession.Enabled = true;
+                tcp.ReliableSession?.Enabled = true;
 
                 m_TCPServiceHost.AddServiceEndpoint(typeof(ICommunicationBridgeTCPServiceContract), tcp, string.Empty);
 
@@ -137,6 +137,8 @@ namespace BelveNex.BPAServer
                 Uri BaseHTTPAddressUri = new Uri(BaseHTTPAddressString);
 
                 BasicHttpBinding http = new BasicHttpBinding();
+                m_HTTPServiceHost = new ServiceHost(m_ServiceInstance, new Uri[] { BaseHTTPAddressUri });
+                m_HTTPServiceHost.AddServiceEndpoint(typeof(ICommunicationBridgeHTTPServiceContract), http, string.Empty);
             }
             catch (Exception ex)
             {

@@ -225,7 +225,7 @@ namespace BelveNex.BPAServer
 				throw e;
 			}
 
-			m_ServiceProxy.Close();
+			m_ServiceProxy.Abort(); // Close of a duplex channel waits out its CloseTimeout under Mono
 
 			Binding.SendTimeout = new TimeSpan(0, 0, FINAL_SEND_TIMEOUT);
 
@@ -292,7 +292,7 @@ namespace BelveNex.BPAServer
 				throw e;
 			}
 
-			m_ServiceProxy.Close();
+			m_ServiceProxy.Abort(); // Close of a duplex channel waits out its CloseTimeout under Mono
 
 			Binding.SendTimeout = new TimeSpan(0, 0, FINAL_SEND_TIMEOUT);
 
@@ -331,7 +331,7 @@ namespace BelveNex.BPAServer
 			try
 			{
 				if (m_ServiceProxy != null)
-                    m_ServiceProxy.Close();
+                    m_ServiceProxy.Abort(); // Close of a duplex channel waits out its CloseTimeout under Mono
 
 				m_ServiceProxy = null;
 			}
@@ -366,7 +366,7 @@ namespace BelveNex.BPAServer
 			Binding.OpenTimeout = new TimeSpan(0, 0, INITIAL_OPEN_TIMEOUT);
 			Binding.SendTimeout = new TimeSpan(0, 0, INITIAL_SEND_TIMEOUT);
 
-			Binding.ReliableSession.Enabled = true;
+			Binding.ReliableSession?.Enabled = true;
 
 			//default security to transport level when hosting clients - they can enable encryption as needed.
 			Binding.Security.Transport.ClientCredentialType = TcpClientCredentialType.None;

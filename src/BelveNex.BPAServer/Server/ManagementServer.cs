@@ -1,6 +1,8 @@
 using BelveNex.Constructs.v11;
 using BelveNex.Messages.WCF;
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 
 namespace BelveNex.BPAServer
@@ -44,8 +46,16 @@ namespace BelveNex.BPAServer
             if (SHUTTING_DOWN) return;
 
             m_CommBridge.Init();
-            m_CommBridge.Connect();
-            m_CommBridge.InitConnection();
+            try
+            {
+                m_CommBridge.Connect();
+                m_CommBridge.InitConnection();
+            }
+            catch (Exception ex)
+            {
+                // the Execution Server may come later: the bridge reports that it is not connected
+                _stringManager.GuardedWriteToEventLog(m_EventLogSourceName, "Could not connect to the Execution Server: " + ex.Message, EventLogEntryType.Warning);
+            }
         }
 
         #endregion
