@@ -568,39 +568,39 @@ namespace BelveNex.BPAServer
                 {
                     case ConstructType.Folder:
                         generalEvent.EventType = GeneralEventCode.FolderRenamed;
-                        generalEvent.EventText = string.Format(ResourceStrings.LoggingStrings.FolderRenamed, OldName, theConstruct.Name, userName);
+                        generalEvent.EventText = string.Format(ResourceStrings.LoggingStrings.FolderRenamed, theConstruct.Name, theConstruct.Name, OldName, userName);
                         break;
                     case ConstructType.User:
                         generalEvent.EventType = GeneralEventCode.UserRenamed;
-                        generalEvent.EventText = string.Format(ResourceStrings.LoggingStrings.UserRenamed, OldName, theConstruct.Name, userName);
+                        generalEvent.EventText = string.Format(ResourceStrings.LoggingStrings.UserRenamed, theConstruct.Name, theConstruct.Name, OldName, userName);
                         break;
                     case ConstructType.WorkFlow:
                         generalEvent.EventType = GeneralEventCode.WorkFlowRenamed;
-                        generalEvent.EventText = string.Format(ResourceStrings.LoggingStrings.WorkflowRenamed, OldName, theConstruct.Name, userName);
+                        generalEvent.EventText = string.Format(ResourceStrings.LoggingStrings.WorkflowRenamed, theConstruct.Name, theConstruct.Name, OldName, userName);
                         break;
                     case ConstructType.Task:
                         generalEvent.EventType = GeneralEventCode.TaskRenamed;
-                        generalEvent.EventText = string.Format(ResourceStrings.LoggingStrings.TaskRenamed, OldName, theConstruct.Name, userName);
+                        generalEvent.EventText = string.Format(ResourceStrings.LoggingStrings.TaskRenamed, theConstruct.Name, theConstruct.Name, OldName, userName);
                         break;
                     case ConstructType.Trigger:
                         generalEvent.EventType = GeneralEventCode.TriggerRenamed;
-                        generalEvent.EventText = string.Format(ResourceStrings.LoggingStrings.TriggerRenamed, OldName, theConstruct.Name, userName);
+                        generalEvent.EventText = string.Format(ResourceStrings.LoggingStrings.TriggerRenamed, theConstruct.Name, theConstruct.Name, OldName, userName);
                         break;
                     case ConstructType.UserGroup:
                         generalEvent.EventType = GeneralEventCode.UserGroupRenamed;
-                        generalEvent.EventText = string.Format(ResourceStrings.LoggingStrings.UserGroupRenamed, OldName, theConstruct.Name, userName);
+                        generalEvent.EventText = string.Format(ResourceStrings.LoggingStrings.UserGroupRenamed, theConstruct.Name, theConstruct.Name, OldName, userName);
                         break;
                     case ConstructType.Agent:
                         generalEvent.EventType = GeneralEventCode.AgentRenamed;
-                        generalEvent.EventText = string.Format(ResourceStrings.LoggingStrings.AgentRenamed, OldName, theConstruct.Name, userName);
+                        generalEvent.EventText = string.Format(ResourceStrings.LoggingStrings.AgentRenamed, theConstruct.Name, theConstruct.Name, OldName, userName);
                         break;
                     case ConstructType.AgentGroup:
                         generalEvent.EventType = GeneralEventCode.AgentGroupRenamed;
-                        generalEvent.EventText = string.Format(ResourceStrings.LoggingStrings.AgentGroupRenamed, OldName, theConstruct.Name, userName);
+                        generalEvent.EventText = string.Format(ResourceStrings.LoggingStrings.AgentGroupRenamed, theConstruct.Name, theConstruct.Name, OldName, userName);
                         break;
                     case ConstructType.Process:
                         generalEvent.EventType = GeneralEventCode.ProcessRenamed;
-                        generalEvent.EventText = string.Format(ResourceStrings.LoggingStrings.ProcessRenamed, OldName, theConstruct.Name, userName);
+                        generalEvent.EventText = string.Format(ResourceStrings.LoggingStrings.ProcessRenamed, theConstruct.Name, theConstruct.Name, OldName, userName);
                         break;
                 }
                 try

@@ -1,0 +1,64 @@
+using System;
+using System.Linq;
+using BelveNex.Constructs.v11;
+using BelveNex.Messages.WCF;
+using Xunit;
+
+namespace BPAServer.Tests
+{
+    public class ManagementServerTests : IDisposable
+    {
+        private readonly LocalServers m_Servers = new LocalServers();
+
+        public ManagementServerTests()
+        {
+            m_Servers.ManagementServer.AddClientConnection("SUBSCRIBED", ClientType.ManagementConsole);
+            m_Servers.ManagementServer.AddClientConnection("AGENT", ClientType.TaskAgent);
+        }
+
+        public void Dispose()
+        {
+            m_Servers.Dispose();
+        }
+
+        [Fact]
+        public void ExecutionEventsReachOnlySubscribedConnections()
+        {
+            m_Servers.ManagementServer.ModifySubscription("SUBSCRIBED", EventTypes.ExecutionEvent, EventSubscriptionTypes.All);
+
+            m_Servers.Bridge.StartWorkflowFromGUIRequested(m_Servers.CreateWorkflowOnAgent(), null, null, "SOMEONE", false, "TX", null);
+
+            Assert.NotEmpty(m_Servers.ManagementServer.QueryMessageQueue("SUBSCRIBED").NotifyOfExecutionEventLoggedMessages);
+            Assert.Empty(m_Servers.ManagementServer.QueryMessageQueue("SUBSCRIBED").NotifyOfExecutionEventLoggedMessages);
+            Assert.Empty(m_Servers.ManagementServer.QueryMessageQueue("AGENT").NotifyOfExecutionEventLoggedMessages);
+        }
+
+        [Fact]
+        public void AuditEventsReachAllSubscribersAndGeneralEventsOnlyTheirOwnConnection()
+        {
+            LocalServers.LicenseAuditTracking();
+            m_Servers.CreateWorkflowOnAgent();
+            m_Servers.ManagementServer.ModifySubscription("SUBSCRIBED", EventTypes.AuditEvent, EventSubscriptionTypes.All);
+
+            m_Servers.Bridge.RenameAgentRequested(new AgentConstruct { ID = "{A6E47A1E-0000-4000-8000-000000000001}", Name = "New Name" }, string.Empty, "AGENT");
+            m_Servers.Bridge.SendGeneralEventLoggedMessageRequested(new GeneralEventConstruct { EventText = "for the agent" }, EventTypes.GeneralEvent, "AGENT");
+
+            Assert.Equal(GeneralEventCode.AgentRenamed, m_Servers.ManagementServer.QueryMessageQueue("SUBSCRIBED").NotifyOfGeneralEventLoggedMessages.Single().GeneralEvent.EventType);
+            Assert.Equal("for the agent", m_Servers.ManagementServer.QueryMessageQueue("AGENT").NotifyOfGeneralEventLoggedMessages.Single().GeneralEvent.EventText);
+        }
+
+        [Fact]
+        public void MessagesForAClientTypeReachOnlyThatTypeAndLicenceNoticesReachAll()
+        {
+            m_Servers.Bridge.SendMessageToAllClientsOfTypeRequested(new NotifyOfAgentEventRequestMessage(), ClientType.TaskAgent);
+            m_Servers.ManagementServer.NotifyOfLicenseChangedRequested(new NotifyOfLicenseChangedRequestMessage());
+
+            QueryMessageQueueResponseMessage theAgentQueue = m_Servers.ManagementServer.QueryMessageQueue("AGENT");
+            QueryMessageQueueResponseMessage theConsoleQueue = m_Servers.ManagementServer.QueryMessageQueue("SUBSCRIBED");
+            Assert.Single(theAgentQueue.NotifyOfAgentEventMessages);
+            Assert.Empty(theConsoleQueue.NotifyOfAgentEventMessages);
+            Assert.Single(theAgentQueue.NotifyOfLicenseChangedMessages);
+            Assert.Single(theConsoleQueue.NotifyOfLicenseChangedMessages);
+        }
+    }
+}
