@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net.Sockets;
 using BelveNex.BPAServer;
+using BelveNex.Constructs.v11;
 using BelveNex.Utilities.Database;
 using Xunit;
 
@@ -32,6 +33,7 @@ namespace BPAServer.Tests
                 System.Transactions.Transaction.Current = null;
 
                 Assert.Equal(DatabaseManager.SCHEMA_VERSION, theDatabase.Scalar("SELECT SchemaVersion FROM bpasystem"));
+                Assert.Equal(1L, Convert.ToInt64(theDatabase.Scalar("SELECT COUNT(*) FROM belvenexconstructs WHERE ConstructType = " + (int)ConstructType.ServerProperties)));
                 using (TcpClient theClient = new TcpClient("127.0.0.1", thePort))
                     Assert.True(theClient.Connected);
 
