@@ -27,5 +27,17 @@ namespace BelveNex.Constructs.v11
         [DataMember] public DateTime StartDateTime { get; set; }
 
         #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// The info as it stands now, for an event that must not change with the instance afterwards.
+        /// </summary>
+        public RunningWorkflowItemInstanceInfo Clone()
+        {
+            return (RunningWorkflowItemInstanceInfo)MemberwiseClone();
+        }
+
+        #endregion
     }
 }

@@ -300,7 +300,7 @@ namespace BelveNex.BPAServer
 
             if (!ValidateOperation(WorkFlow, User.ID, ItemPermissionType.Run) || !DoesConstructMeetServerStaging(WorkFlow))
             {
-                m_LoggingManager.LogConstructBlockedEvent(theInfo, "The user may not run this Workflow, or it does not meet the server's staging.", (int)AutomationObjectRunResultType.Failed, ReportingConnectionID);
+                m_LoggingManager.LogConstructBlockedEvent(theInfo.Clone(), "The user may not run this Workflow, or it does not meet the server's staging.", (int)AutomationObjectRunResultType.Failed, ReportingConnectionID);
                 return theInstanceIDs;
             }
 
@@ -339,10 +339,10 @@ namespace BelveNex.BPAServer
             lock (m_Runs)
                 m_Runs.Add(theInfo.WorkflowInstanceID, theRun);
 
-            m_LoggingManager.LogConstructQueuedEvent(theInfo, ReportingConnectionID);
+            m_LoggingManager.LogConstructQueuedEvent(theInfo.Clone(), ReportingConnectionID);
             m_LoggingManager.LogInstanceStartEvent(theInfo, ReportingConnectionID);
             foreach (RunningWorkflowItemInstanceInfo theItemInfo in theRun.Items)
-                m_LoggingManager.LogConstructQueuedEvent(theItemInfo, ReportingConnectionID);
+                m_LoggingManager.LogConstructQueuedEvent(theItemInfo.Clone(), ReportingConnectionID);
 
             theInstanceIDs.Add(theInfo.WorkflowInstanceID);
             Advance(theRun);
@@ -537,8 +537,8 @@ namespace BelveNex.BPAServer
             if (!string.IsNullOrEmpty(theItem.AgentID) && !bAgentConnected)
             {
                 theItem.Notes = string.Format("The Agent '{0}' is not connected.", string.IsNullOrEmpty(theItem.AgentName) ? theItem.AgentID : theItem.AgentName);
-                m_LoggingManager.LogConstructBlockedEvent(theItem, theItem.Notes, (int)AutomationObjectRunResultType.NotConnected, theRun.ReportingConnectionID);
                 SetStatus(theRun, theItem, WorkFlowItemExecutionStatus.NotConnected);
+                m_LoggingManager.LogConstructBlockedEvent(theItem.Clone(), theItem.Notes, (int)AutomationObjectRunResultType.NotConnected, theRun.ReportingConnectionID);
             }
             else
             {
@@ -562,7 +562,7 @@ namespace BelveNex.BPAServer
         private void SetStatus(WorkflowRun theRun, RunningWorkflowItemInstanceInfo theInfo, WorkFlowItemExecutionStatus Status)
         {
             theInfo.Status = Status;
-            m_LoggingManager.LogExecutionEvent(theInfo, theRun.ReportingConnectionID);
+            m_LoggingManager.LogExecutionEvent(theInfo.Clone(), theRun.ReportingConnectionID);
         }
 
         private WorkflowRun FindRun(string WorkflowInstanceID)
