@@ -47,7 +47,7 @@ namespace BPAServer.Tests
             Assert.Equal(0, m_Servers.Bridge.GetExecutionServerMetricsRequested().RunningTaskInstances);
             List<RunningWorkflowItemInstanceInfo> theSent = m_Servers.ManagementServer.QueryMessageQueue("C1").NotifyOfExecutionEventLoggedMessages.Select(theMessage => theMessage.Info).ToList();
             Assert.Equal(new[] { WorkFlowItemExecutionStatus.Queued, WorkFlowItemExecutionStatus.Paused, WorkFlowItemExecutionStatus.Running, WorkFlowItemExecutionStatus.NotConnected, WorkFlowItemExecutionStatus.NotConnected },
-                theSent.Where(theInfo => theInfo.WorkflowItemID == "ITEM1").Select(theInfo => theInfo.Status));
+                theSent.Where(theInfo => theInfo.WorkflowItemID == "ITEM1").Select(theInfo => theInfo.Status).ToArray());
             Assert.Equal(WorkFlowItemExecutionStatus.Failed, theSent.Last(theInfo => theInfo.WorkflowInstanceID == theInstanceID).Status);
             Assert.True(Convert.ToInt64(m_Servers.Database.Scalar("SELECT COUNT(*) FROM belvenexconstructs WHERE ConstructType = " + (int)ConstructType.ExecutionEvent)) >= theSent.Count);
         }
