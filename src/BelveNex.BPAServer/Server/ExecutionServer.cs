@@ -533,8 +533,7 @@ namespace BelveNex.BPAServer
             SetStatus(theRun, theItem, WorkFlowItemExecutionStatus.Running);
             m_LoggingManager.LogInstanceStartEvent(theItem, theRun.ReportingConnectionID);
 
-            bool bAgentConnected = GetConnectedAgentInfoListRequested().Count > 0;
-            if (!string.IsNullOrEmpty(theItem.AgentID) && !bAgentConnected)
+            if (!string.IsNullOrEmpty(theItem.AgentID))
             {
                 theItem.Notes = string.Format("The Agent '{0}' is not connected.", string.IsNullOrEmpty(theItem.AgentName) ? theItem.AgentID : theItem.AgentName);
                 SetStatus(theRun, theItem, WorkFlowItemExecutionStatus.NotConnected);
