@@ -38,7 +38,7 @@ namespace BPAServer.Tests
             Assert.Equal(theInstanceID, theRunning.WorkflowInstanceID);
             Assert.Equal(WorkFlowItemExecutionStatus.Paused, theRunning.Status);
             Assert.Equal(2, m_Servers.Bridge.RunningTaskInstancesRequested().Count);
-            Assert.Equal(2, m_Servers.Bridge.GetInstancesRunningOnAgentRequested("{A6E47A1E-0000-4000-8000-000000000001}").Count);
+            Assert.Equal(2, m_Servers.Bridge.GetInstancesRunningOnAgentRequested(LocalServers.AgentID).Count);
             Assert.Equal(2, m_Servers.Bridge.GetAllAgentMetricsRequested().Single().RunningItemInstances);
 
             m_Servers.Bridge.StepWorkflowItemRequested(theInstanceID, "ITEM1");
@@ -80,10 +80,10 @@ namespace BPAServer.Tests
             LocalServers.LicenseAuditTracking();
             m_Servers.CreateWorkflowOnAgent();
 
-            RenameConstructResponseMessage theResponse = m_Servers.Bridge.RenameAgentRequested(new AgentConstruct { ID = "{A6E47A1E-0000-4000-8000-000000000001}", Name = "Agent Renamed" }, string.Empty, "C1");
+            RenameConstructResponseMessage theResponse = m_Servers.Bridge.RenameAgentRequested(new AgentConstruct { ID = LocalServers.AgentID, Name = "Agent Renamed" }, string.Empty, "C1");
 
             Assert.True(theResponse.ResponseResult);
-            Assert.Equal("Agent Renamed", m_Servers.Store.GetRecord("{A6E47A1E-0000-4000-8000-000000000001}", ConstructType.Agent).Name);
+            Assert.Equal("Agent Renamed", m_Servers.Store.GetRecord(LocalServers.AgentID, ConstructType.Agent).Name);
             Assert.Equal(1L, Convert.ToInt64(m_Servers.Database.Scalar("SELECT COUNT(*) FROM belvenexconstructs WHERE ConstructType = " + (int)ConstructType.GeneralEvent + " AND ConstructData LIKE '%<EventType>AgentRenamed</EventType>%'")));
             Assert.False(m_Servers.Bridge.RenameAgentRequested(new AgentConstruct { ID = "missing", Name = "x" }, string.Empty, "C1").ResponseResult);
         }
@@ -126,14 +126,14 @@ namespace BPAServer.Tests
         public void AgentTriggersComeFromStoredWorkflowsOfLicensedTypesOnly()
         {
             WorkFlowConstruct theWorkflow = m_Servers.CreateWorkflowOnAgent();
-            theWorkflow.Triggers.Add(new WorkFlowTriggerConstruct { ID = "TRIG1", ConstructID = "TR1", AgentID = "{A6E47A1E-0000-4000-8000-000000000001}", TriggerType = TriggerType.Time_and_Date });
-            theWorkflow.Triggers.Add(new WorkFlowTriggerConstruct { ID = "TRIG2", ConstructID = "TR2", AgentID = "{A6E47A1E-0000-4000-8000-000000000001}", TriggerType = TriggerType.File_System });
+            theWorkflow.Triggers.Add(new WorkFlowTriggerConstruct { ID = "TRIG1", ConstructID = "TR1", AgentID = LocalServers.AgentID, TriggerType = TriggerType.Time_and_Date });
+            theWorkflow.Triggers.Add(new WorkFlowTriggerConstruct { ID = "TRIG2", ConstructID = "TR2", AgentID = LocalServers.AgentID, TriggerType = TriggerType.File_System });
             m_Servers.Bridge.WorkflowsModified(new List<WorkFlowConstruct> { theWorkflow });
 
-            Assert.Empty(m_Servers.Bridge.GetTriggersAssignedToAgentRequested("{A6E47A1E-0000-4000-8000-000000000001}"));
+            Assert.Empty(m_Servers.Bridge.GetTriggersAssignedToAgentRequested(LocalServers.AgentID));
 
             LocalServers.LicenseAuditTracking(TriggerType.Time_and_Date);
-            Assert.Equal(new[] { "TR1" }, m_Servers.Bridge.GetTriggersAssignedToAgentRequested("{A6E47A1E-0000-4000-8000-000000000001}").Select(theTrigger => theTrigger.ID));
+            Assert.Equal(new[] { "TR1" }, m_Servers.Bridge.GetTriggersAssignedToAgentRequested(LocalServers.AgentID).Select(theTrigger => theTrigger.ID));
         }
 
         [Fact]

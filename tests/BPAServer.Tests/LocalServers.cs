@@ -19,6 +19,8 @@ namespace BPAServer.Tests
         public readonly ManagementServer ManagementServer = new ManagementServer();
         public readonly BPAServerDataManager Store = new BPAServerDataManager();
 
+        public const string AgentID = "{A6E47A1E-0000-4000-8000-000000000001}";
+
         public LocalServers()
         {
             DatabaseManager.CreateTablesViaMySql(Database.ConnectionString);
@@ -51,7 +53,7 @@ namespace BPAServer.Tests
         /// </summary>
         public WorkFlowConstruct CreateWorkflowOnAgent()
         {
-            AgentConstruct theAgent = new AgentConstruct { ID = "{A6E47A1E-0000-4000-8000-000000000001}", Name = "Agent One" };
+            AgentConstruct theAgent = new AgentConstruct { ID = AgentID, Name = "Agent One" };
             Store.CreateRecord(theAgent);
 
             WorkFlowConstruct theWorkflow = new WorkFlowConstruct { ID = "{40F0A000-0000-4000-8000-000000000001}", Name = "Nightly" };

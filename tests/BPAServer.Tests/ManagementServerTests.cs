@@ -40,7 +40,7 @@ namespace BPAServer.Tests
             m_Servers.CreateWorkflowOnAgent();
             m_Servers.ManagementServer.ModifySubscription("SUBSCRIBED", EventTypes.AuditEvent, EventSubscriptionTypes.All);
 
-            m_Servers.Bridge.RenameAgentRequested(new AgentConstruct { ID = "{A6E47A1E-0000-4000-8000-000000000001}", Name = "New Name" }, string.Empty, "AGENT");
+            m_Servers.Bridge.RenameAgentRequested(new AgentConstruct { ID = LocalServers.AgentID, Name = "New Name" }, string.Empty, "AGENT");
             m_Servers.Bridge.SendGeneralEventLoggedMessageRequested(new GeneralEventConstruct { EventText = "for the agent" }, EventTypes.GeneralEvent, "AGENT");
 
             Assert.Equal(GeneralEventCode.AgentRenamed, m_Servers.ManagementServer.QueryMessageQueue("SUBSCRIBED").NotifyOfGeneralEventLoggedMessages.Single().GeneralEvent.EventType);

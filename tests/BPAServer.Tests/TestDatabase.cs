@@ -20,7 +20,7 @@ namespace BPAServer.Tests
 
         public TestDatabase()
         {
-            Execute("CREATE DATABASE " + Name);
+            Run(ServerConnectionString, "CREATE DATABASE " + Name);
         }
 
         /// <summary>
@@ -38,6 +38,16 @@ namespace BPAServer.Tests
 
         public object Scalar(string Sql)
         {
+            return Run(ConnectionString, Sql);
+        }
+
+        public void Dispose()
+        {
+            Run(ServerConnectionString, "DROP DATABASE IF EXISTS " + Name);
+        }
+
+        private static object Run(string ConnectionString, string Sql)
+        {
             using (var theConnection = new Devart.Data.MySql.MySqlConnection(ConnectionString))
             {
                 theConnection.Open();
@@ -45,24 +55,6 @@ namespace BPAServer.Tests
                 {
                     theCommand.CommandText = Sql;
                     return theCommand.ExecuteScalar();
-                }
-            }
-        }
-
-        public void Dispose()
-        {
-            Execute("DROP DATABASE IF EXISTS " + Name);
-        }
-
-        private static void Execute(string Sql)
-        {
-            using (var theConnection = new Devart.Data.MySql.MySqlConnection(ServerConnectionString))
-            {
-                theConnection.Open();
-                using (DbCommand theCommand = theConnection.CreateCommand())
-                {
-                    theCommand.CommandText = Sql;
-                    theCommand.ExecuteNonQuery();
                 }
             }
         }
