@@ -74,7 +74,16 @@ namespace BPAServer.Tests
             var theHttpClient = new CommunicationBridgeHTTPServiceContractClient(new BasicHttpBinding(), new EndpointAddress(string.Format("http://127.0.0.1:{0}/BPAServer/CommBridge", thePort + 1000)));
             Assert.True(theHttpClient.RetrieveExecutionServerStatusRequested());
             Assert.Equal(theInstanceID, theHttpClient.RunningWorkflowInstancesRequested().Single().WorkflowInstanceID);
+            // started over HTTP, no management request is in flight while the execution server reports the run's events
+            string theHttpInstanceID = theHttpClient.StartWorkflowFromGUIRequested(theWorkflow, null, null, "C1", false, "TX2", null).Single();
             theHttpClient.Abort();
+            List<NotifyOfExecutionEventLoggedRequestMessage> theEvents = new List<NotifyOfExecutionEventLoggedRequestMessage>();
+            for (int theTry = 0; theTry < 50 && !theEvents.Any(theMessage => theMessage.Info.WorkflowInstanceID == theHttpInstanceID && theMessage.Info.Status == WorkFlowItemExecutionStatus.Failed); theTry++)
+            {
+                System.Threading.Thread.Sleep(100);
+                theEvents.AddRange(theManagementServer.QueryMessageQueue("C1").NotifyOfExecutionEventLoggedMessages);
+            }
+            Assert.Contains(theEvents, theMessage => theMessage.Info.WorkflowInstanceID == theHttpInstanceID && theMessage.Info.Status == WorkFlowItemExecutionStatus.Failed);
 
             theBridge.StopWorkflowInstanceRequested(theInstanceID);
             Assert.Empty(theBridge.RunningWorkflowInstancesRequested());

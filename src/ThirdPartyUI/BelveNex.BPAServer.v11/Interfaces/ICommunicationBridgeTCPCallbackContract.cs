@@ -10,19 +10,19 @@ namespace BelveNex.BPAServer
     /// </summary>
     public interface ICommunicationBridgeTCPCallbackContract
     {
-        [OperationContract]
+        [OperationContract(IsOneWay = true)]
         void SendGeneralEventLoggedMessageRequested(GeneralEventConstruct GeneralEvent, EventTypes theEventType, string ConnectionID);
 
-        [OperationContract]
+        [OperationContract(IsOneWay = true)]
         void SendExecutionEventLoggedMessageRequested(RunningWorkflowItemInstanceInfo ItemInstanceInfo, string ConnectionID);
 
-        [OperationContract]
+        [OperationContract(IsOneWay = true)]
         void SendMessageToAllClientsOfTypeRequested(QueryMessageQueueResponseMessage Message, ClientType AgentType);
 
-        [OperationContract]
+        [OperationContract(IsOneWay = true)]
         void SendMessageToSpecificClientRequested(QueryMessageQueueResponseMessage Message, string SessionID);
 
-        [OperationContract]
+        [OperationContract(IsOneWay = true)]
         void NotifyOfLicenseChangedRequested(NotifyOfLicenseChangedRequestMessage Request, string SessionID);
     }
 }
