@@ -77,13 +77,14 @@ namespace BPAServer.Tests
             // started over HTTP, no management request is in flight while the execution server reports the run's events
             string theHttpInstanceID = theHttpClient.StartWorkflowFromGUIRequested(theWorkflow, null, null, "C1", false, "TX2", null).Single();
             theHttpClient.Abort();
+            Predicate<NotifyOfExecutionEventLoggedRequestMessage> theRunEnded = theMessage => theMessage.Info.WorkflowInstanceID == theHttpInstanceID && theMessage.Info.Status == WorkFlowItemExecutionStatus.Failed;
             List<NotifyOfExecutionEventLoggedRequestMessage> theEvents = new List<NotifyOfExecutionEventLoggedRequestMessage>();
-            for (int theTry = 0; theTry < 50 && !theEvents.Any(theMessage => theMessage.Info.WorkflowInstanceID == theHttpInstanceID && theMessage.Info.Status == WorkFlowItemExecutionStatus.Failed); theTry++)
+            for (int theTry = 0; theTry < 50 && !theEvents.Exists(theRunEnded); theTry++)
             {
                 System.Threading.Thread.Sleep(100);
                 theEvents.AddRange(theManagementServer.QueryMessageQueue("C1").NotifyOfExecutionEventLoggedMessages);
             }
-            Assert.Contains(theEvents, theMessage => theMessage.Info.WorkflowInstanceID == theHttpInstanceID && theMessage.Info.Status == WorkFlowItemExecutionStatus.Failed);
+            Assert.Contains(theEvents, theRunEnded);
 
             theBridge.StopWorkflowInstanceRequested(theInstanceID);
             Assert.Empty(theBridge.RunningWorkflowInstancesRequested());
