@@ -95,7 +95,8 @@ namespace BelveNex.BPAServer
                 }
 
                 // DO NOT set this to false
-                tcp.ReliableSession?.Enabled = true;
+                if (tcp.ReliableSession != null)
+                    tcp.ReliableSession.Enabled = true;
 
                 m_TCPServiceHost.AddServiceEndpoint(typeof(ICommunicationBridgeTCPServiceContract), tcp, string.Empty);
 

@@ -96,6 +96,7 @@ namespace BPAServer.Tests
             RemoteCommunicationBridge theBridge = StartServer(new ManagementServer(), ServerType.managementServer, TestDatabase.FreePort());
 
             Assert.False(theBridge.Connected);
+            theBridge.WorkflowsModifiedAsync(new List<WorkFlowConstruct>());
         }
     }
 }

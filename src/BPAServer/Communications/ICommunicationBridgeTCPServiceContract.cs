@@ -116,7 +116,7 @@ public interface ICommunicationBridgeTCPServiceContract
 	[OperationContract(AsyncPattern=true, Action="http://tempuri.org/ICommunicationBridgeHTTPServiceContract/StartWorkflowFromGUIReques" +
 		"ted", ReplyAction="http://tempuri.org/ICommunicationBridgeHTTPServiceContract/StartWorkflowFromGUIReques" +
 		"tedResponse")]
-	System.IAsyncResult BeginStartWorkflowFromGUIRequested(BelveNex.Constructs.v11.WorkFlowConstruct WorkFlow, System.Collections.Generic.Dictionary<string, BelveNex.Constructs.v11.WorkflowBreakpoint[]> Breakpoints, System.Collections.Generic.List<string> StartingListIDs, string ReportingConnectionID, bool ResumeFromFailure, string TransactionID, BelveNex.Constructs.v11.UserConstruct User, System.Collections.Generic.Dictionary<string, string> Variables, System.AsyncCallback callback, object asyncState);
+	System.IAsyncResult BeginStartWorkflowFromGUIRequested(BelveNex.Constructs.v11.WorkFlowConstruct WorkFlow, System.Collections.Generic.Dictionary<string, BelveNex.Constructs.v11.WorkflowBreakpoint[]> Breakpoints, System.Collections.Generic.List<string> StartingItemIDs, string ReportingConnectionID, bool ResumeFromFailure, string TransactionID, BelveNex.Constructs.v11.UserConstruct User, System.Collections.Generic.Dictionary<string, string> Variables, System.AsyncCallback callback, object asyncState);
 
 	System.Collections.Generic.List<string> EndStartWorkflowFromGUIRequested(System.IAsyncResult result);
 

@@ -260,7 +260,7 @@ namespace BelveNex.BPAServer
 
 			SetProxyBehavior(m_ServiceProxy);
 
-			System.Net.ServicePointManager.ServerCertificateValidationCallback = delegate (object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors sslPolicyErrors) { return true; };
+			System.Net.ServicePointManager.ServerCertificateValidationCallback = delegate (object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors sslPolicyErrors) { return sslPolicyErrors == System.Net.Security.SslPolicyErrors.None; };
 
 			try
 			{
@@ -308,7 +308,7 @@ namespace BelveNex.BPAServer
 
 		private void SetProxyBehavior(CommunicationBridgeTCPServiceContractClient Proxy)
 		{
-			Proxy.ClientCredentials.ServiceCertificate.Authentication.CertificateValidationMode = System.ServiceModel.Security.X509CertificateValidationMode.None;
+			Proxy.ClientCredentials.ServiceCertificate.Authentication.CertificateValidationMode = System.ServiceModel.Security.X509CertificateValidationMode.ChainTrust;
 
 			foreach (OperationDescription OpDescription in Proxy.Endpoint.Contract.Operations)
 			{
@@ -366,7 +366,8 @@ namespace BelveNex.BPAServer
 			Binding.OpenTimeout = new TimeSpan(0, 0, INITIAL_OPEN_TIMEOUT);
 			Binding.SendTimeout = new TimeSpan(0, 0, INITIAL_SEND_TIMEOUT);
 
-			Binding.ReliableSession?.Enabled = true;
+			if (Binding.ReliableSession != null)
+				Binding.ReliableSession.Enabled = true;
 
 			//default security to transport level when hosting clients - they can enable encryption as needed.
 			Binding.Security.Transport.ClientCredentialType = TcpClientCredentialType.None;
@@ -1096,7 +1097,7 @@ namespace BelveNex.BPAServer
         //-----------------------------------------------------------//
 		public void WorkflowsModifiedAsync(List<WorkFlowConstruct> theWorkflows)
 		{
-			if (m_ServiceProxy.State == CommunicationState.Opened)
+			if (m_ServiceProxy != null && m_ServiceProxy.State == CommunicationState.Opened)
 				m_ServiceProxy.BeginWorkflowsModified(theWorkflows, WorkflowsModifiedResponseAsync, null);
 		}
 
@@ -1107,7 +1108,7 @@ namespace BelveNex.BPAServer
         //-----------------------------------------------------------//
 		public void AgentPropertiesModifiedAsync(AgentPropertiesConstruct theAgentProperties)
 		{
-			if (m_ServiceProxy.State == CommunicationState.Opened)
+			if (m_ServiceProxy != null && m_ServiceProxy.State == CommunicationState.Opened)
 				m_ServiceProxy.BeginAgentPropertiesModified(theAgentProperties, AgentPropertiesModifiedResponseAsync, null);
 		}
 
@@ -1118,7 +1119,7 @@ namespace BelveNex.BPAServer
         //-----------------------------------------------------------//
 		public void SetSystemTriggersForAllWorkFlowsRequestedAsync()
 		{
-			if (m_ServiceProxy.State == CommunicationState.Opened)
+			if (m_ServiceProxy != null && m_ServiceProxy.State == CommunicationState.Opened)
 				m_ServiceProxy.BeginSetSystemTriggersForAllWorkFlowsRequested(SetSystemTriggersForAllWorkFlowsResponseAsync, null);
 		}
 
@@ -1129,7 +1130,7 @@ namespace BelveNex.BPAServer
         //-----------------------------------------------------------//
 		public void SendAgentsTriggerAssignmentsRequestedAsync()
 		{
-			if (m_ServiceProxy.State == CommunicationState.Opened)
+			if (m_ServiceProxy != null && m_ServiceProxy.State == CommunicationState.Opened)
 				m_ServiceProxy.BeginSendAgentsTriggerAssignmentsRequested(SendAgentsTriggerAssignmentsResponseAsync, null);
 		}
         
@@ -1140,7 +1141,7 @@ namespace BelveNex.BPAServer
         //-----------------------------------------------------------//
 		public void AddWorkflowBreakpointRequestedAsync(string WorkflowInstanceID, string WorkflowItemID, BreakpointType Type)
 		{
-			if (m_ServiceProxy.State == CommunicationState.Opened)
+			if (m_ServiceProxy != null && m_ServiceProxy.State == CommunicationState.Opened)
 				m_ServiceProxy.BeginAddWorkflowBreakpointRequested(WorkflowInstanceID, WorkflowItemID, Type, AddWorkflowBreakpointResponseAsync, null);
 		}
 
@@ -1151,7 +1152,7 @@ namespace BelveNex.BPAServer
         //-----------------------------------------------------------//
 		public void RemoveWorkflowBreakpointRequestedAsync(string WorkflowInstanceID, string WorkflowItemID)
 		{
-			if (m_ServiceProxy.State == CommunicationState.Opened)
+			if (m_ServiceProxy != null && m_ServiceProxy.State == CommunicationState.Opened)
 				m_ServiceProxy.BeginRemoveWorkflowBreakpointRequested(WorkflowInstanceID, WorkflowItemID, RemoveWorkflowBreakpointResponseAsync, null);
 		}
 
