@@ -184,7 +184,7 @@ namespace BelveNex.BPAServer.DataManager.v11
         /// </summary>
         public List<ObjectConstruct> GetAllRecords()
         {
-            return Select("RowID > 0", null, ConstructType.Unknown);
+            return Select("RecordNumber > 0", null, ConstructType.Unknown);
         }
 
         public UserConstruct GetUserByUsernameAndPassword(string Username, string Password)
@@ -291,7 +291,7 @@ namespace BelveNex.BPAServer.DataManager.v11
         private List<ObjectConstruct> Select(string Where, string ID, ConstructType Type)
         {
             List<ObjectConstruct> theConstructs = new List<ObjectConstruct>();
-            Query("SELECT ClrType, ConstructData FROM belvenexconstructs WHERE " + Where + " ORDER BY RowID", theCommand =>
+            Query("SELECT ClrType, ConstructData FROM belvenexconstructs WHERE " + Where + " ORDER BY RecordNumber", theCommand =>
             {
                 if (ID != null)
                     AddParameter(theCommand, "ID", ID);

@@ -24,7 +24,7 @@ namespace BelveNex.Utilities.Database
         {
             CreateTables(new Devart.Data.MySql.MySqlConnection(ConnectionString),
                 "CREATE TABLE IF NOT EXISTS bpasystem (SchemaVersion VARCHAR(32) NOT NULL)",
-                "CREATE TABLE IF NOT EXISTS belvenexconstructs (RowID INT AUTO_INCREMENT PRIMARY KEY, ID VARCHAR(64) NOT NULL, ConstructType INT NOT NULL, ParentID VARCHAR(64) NOT NULL, Name VARCHAR(255) NOT NULL, ClrType VARCHAR(255) NOT NULL, ConstructData LONGTEXT NOT NULL, INDEX (ID), INDEX (ParentID))",
+                "CREATE TABLE IF NOT EXISTS belvenexconstructs (RecordNumber INT AUTO_INCREMENT PRIMARY KEY, ID VARCHAR(64) NOT NULL, ConstructType INT NOT NULL, ParentID VARCHAR(64) NOT NULL, Name VARCHAR(255) NOT NULL, ClrType VARCHAR(255) NOT NULL, ConstructData LONGTEXT NOT NULL, INDEX (ID), INDEX (ParentID))",
                 string.Format(INSERT_SCHEMA_VERSION, "FROM DUAL"));
         }
 
@@ -32,23 +32,23 @@ namespace BelveNex.Utilities.Database
         {
             CreateTables(new SqlConnection(ConnectionString),
                 "IF OBJECT_ID('bpasystem') IS NULL CREATE TABLE bpasystem (SchemaVersion NVARCHAR(32) NOT NULL)",
-                "IF OBJECT_ID('belvenexconstructs') IS NULL CREATE TABLE belvenexconstructs (RowID INT IDENTITY PRIMARY KEY, ID NVARCHAR(64) NOT NULL, ConstructType INT NOT NULL, ParentID NVARCHAR(64) NOT NULL, Name NVARCHAR(255) NOT NULL, ClrType NVARCHAR(255) NOT NULL, ConstructData NVARCHAR(MAX) NOT NULL)",
+                "IF OBJECT_ID('belvenexconstructs') IS NULL CREATE TABLE belvenexconstructs (RecordNumber INT IDENTITY PRIMARY KEY, ID NVARCHAR(64) NOT NULL, ConstructType INT NOT NULL, ParentID NVARCHAR(64) NOT NULL, Name NVARCHAR(255) NOT NULL, ClrType NVARCHAR(255) NOT NULL, ConstructData NVARCHAR(MAX) NOT NULL)",
                 string.Format(INSERT_SCHEMA_VERSION, string.Empty));
         }
 
         public static void CreateTablesViaODP(string ConnectionString)
         {
             CreateTables(new Oracle.ManagedDataAccess.Client.OracleConnection(ConnectionString),
-                "CREATE TABLE bpasystem (SchemaVersion VARCHAR2(32) NOT NULL)",
-                "CREATE TABLE belvenexconstructs (RowID NUMBER GENERATED ALWAYS AS IDENTITY PRIMARY KEY, ID VARCHAR2(64) NOT NULL, ConstructType NUMBER NOT NULL, ParentID VARCHAR2(64), Name VARCHAR2(255), ClrType VARCHAR2(255) NOT NULL, ConstructData CLOB NOT NULL)",
-                string.Format(INSERT_SCHEMA_VERSION, "FROM DUAL"));
+                "CREATE TABLE \"bpasystem\" (\"SchemaVersion\" VARCHAR2(32) NOT NULL)",
+                "CREATE TABLE belvenexconstructs (RecordNumber NUMBER GENERATED ALWAYS AS IDENTITY PRIMARY KEY, ID VARCHAR2(64) NOT NULL, ConstructType NUMBER NOT NULL, ParentID VARCHAR2(64), Name VARCHAR2(255), ClrType VARCHAR2(255) NOT NULL, ConstructData CLOB NOT NULL)",
+                "INSERT INTO \"bpasystem\" (\"SchemaVersion\") SELECT '" + SCHEMA_VERSION + "' FROM DUAL WHERE NOT EXISTS (SELECT * FROM \"bpasystem\")");
         }
 
         public static void CreateTablesViaOleDb(string ConnectionString)
         {
             CreateTables(new OleDbConnection(ConnectionString),
                 "CREATE TABLE bpasystem (SchemaVersion TEXT(32) NOT NULL)",
-                "CREATE TABLE belvenexconstructs (RowID COUNTER PRIMARY KEY, ID TEXT(64) NOT NULL, ConstructType INTEGER NOT NULL, ParentID TEXT(64), Name TEXT(255), ClrType TEXT(255) NOT NULL, ConstructData MEMO NOT NULL)",
+                "CREATE TABLE belvenexconstructs (RecordNumber COUNTER PRIMARY KEY, ID TEXT(64) NOT NULL, ConstructType INTEGER NOT NULL, ParentID TEXT(64), Name TEXT(255), ClrType TEXT(255) NOT NULL, ConstructData MEMO NOT NULL)",
                 "INSERT INTO bpasystem (SchemaVersion) VALUES ('" + SCHEMA_VERSION + "')");
         }
 

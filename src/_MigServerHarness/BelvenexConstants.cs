@@ -9,8 +9,8 @@ namespace BelveNex.BPAServer
         public const string BPAAgentName = "Belvenex Enterprise 2022 Agent";
         public const string BPA_MANAGEMENTSERVER_NAME = "Belvenex Management Server 2022";
         public const string BPA_EXECUTIONSERVER_NAME = "Belvenex Execution Server 2022";
-        public const string CompanyFolderPath = @"\Automate";
-        public const string ProductFolderPath = @"\Automate\Belvenex Enterprise 2022";
+        public const string CompanyFolderPath = @"Automate";
+        public const string ProductFolderPath = @"Automate\Belvenex Enterprise 2022";
         public const string META_WORKFLOW_NAME = "This is a meta workflow";
 
         public static string TraceLogFilename => Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData), BelvenexConstants.ProductFolderPath, "BelveNexServerTrace.log");

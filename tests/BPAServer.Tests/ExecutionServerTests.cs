@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using BelveNex.BPAServer;
 using BelveNex.Constructs.v11;
+using BelveNex.Constructs.v11.Licensing;
+using BelveNex.Licensing;
 using BelveNex.Messages.WCF;
 using Xunit;
 
@@ -72,6 +75,36 @@ namespace BPAServer.Tests
             m_Servers.Bridge.ResumeFailedWorkflowRequested(theWorkflow.ID);
             Assert.Equal(0, m_Servers.Bridge.GetExecutionServerMetricsRequested().RunningWorkflowInstances);
             Assert.Equal(2L, Convert.ToInt64(m_Servers.Database.Scalar("SELECT COUNT(*) FROM belvenexconstructs WHERE ConstructType = " + (int)ConstructType.Instance + " AND ConstructData LIKE '%Nightly%' AND ConstructData LIKE '%<ResultCode>" + (int)AutomationObjectRunResultType.Failed + "</ResultCode>%'")));
+        }
+
+        [Fact]
+        public void AUserWithoutRunRightsStartsNothingAndStoresNothingWhateverFolderTheCallerNames()
+        {
+            LicensingManagerCOMWrapper.SetReportedLicenseKeyInfo(new LicenseKeyInfo { IsKeyValid = true, SecurityEnabled = true });
+            m_Servers.Store.CreateRecord(new UserConstruct { ID = "U1", Name = "bob" });
+            m_Servers.Store.CreateRecord(new FolderConstruct { ID = "F1", Name = "Runnable" });
+            m_Servers.Store.CreateRecord(new ItemPermissionsConstruct { ID = "P1", ParentID = "F1", GroupID = "U1", RunPermission = true });
+            WorkFlowConstruct theWorkflow = m_Servers.CreateWorkflowOnAgent();
+            m_Servers.Store.CreateRecord(theWorkflow);
+            UserConstruct theUser = new UserConstruct { ID = "U1" };
+
+            Assert.Empty(m_Servers.Bridge.StartWorkflowFromGUIRequested(new WorkFlowConstruct { ID = "UNKNOWN" }, null, null, "C1", false, "TX1", theUser));
+            Assert.Null(m_Servers.Store.GetRecord("UNKNOWN", ConstructType.Workflow));
+            theWorkflow.ParentID = "F1";
+            Assert.Empty(m_Servers.Bridge.StartWorkflowFromGUIRequested(theWorkflow, null, null, "C1", false, "TX2", theUser));
+
+            m_Servers.Store.UpdateRecord(theWorkflow, string.Empty);
+            Assert.Single(m_Servers.Bridge.StartWorkflowFromGUIRequested(theWorkflow, null, null, "C1", false, "TX3", theUser));
+        }
+
+        [Fact]
+        public void AnInstanceOfAWorkflowWithNoStoredRecordIsStillRecorded()
+        {
+            LoggingManager theLoggingManager = new LoggingManager { DataManager = m_Servers.Store, CommBridge = m_Servers.Bridge };
+
+            theLoggingManager.LogInstanceStartEvent(new RunningWorkflowItemInstanceInfo { WorkflowInstanceID = "I1", WorkflowItemInstanceID = "I1", ConstructID = "REMOVED", ConstructType = ConstructType.Workflow }, "C1");
+
+            Assert.NotNull(m_Servers.Store.GetInstance("I1"));
         }
 
         [Fact]

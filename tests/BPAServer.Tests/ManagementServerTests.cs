@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using BelveNex.BPAServer;
 using BelveNex.Constructs.v11;
 using BelveNex.Messages.WCF;
 using Xunit;
@@ -59,6 +60,16 @@ namespace BPAServer.Tests
             Assert.Empty(theConsoleQueue.NotifyOfAgentEventMessages);
             Assert.Single(theAgentQueue.NotifyOfLicenseChangedMessages);
             Assert.Single(theConsoleQueue.NotifyOfLicenseChangedMessages);
+        }
+
+        [Fact]
+        public void AClientDisconnectIsAuditedAsALogOutNotAFailedLogin()
+        {
+            LocalServers.LicenseAuditTracking();
+
+            new LoggingManager { DataManager = m_Servers.Store }.LogClientDisconnect(ClientType.ManagementConsole, null, "S1", "127.0.0.1", new UserConstruct { ID = "U1", Name = "bob" }, "PC1", "bob");
+
+            Assert.Equal(1L, Convert.ToInt64(m_Servers.Database.Scalar("SELECT COUNT(*) FROM belvenexconstructs WHERE ConstructData LIKE '%<EventType>ManagementConsoleLogOut</EventType>%'")));
         }
     }
 }

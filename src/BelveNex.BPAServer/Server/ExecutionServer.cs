@@ -275,8 +275,7 @@ namespace BelveNex.BPAServer
                 User.ID = string.Empty;
             }
 
-            if (m_DataManager.GetRecord(WorkFlow.ID, ConstructType.Workflow) == null)
-                m_DataManager.CreateRecord(WorkFlow);
+            AutomationConstruct theStoredWorkflow = m_DataManager.GetRecord(WorkFlow.ID, ConstructType.Workflow);
 
             WorkflowRun theRun = new WorkflowRun();
             theRun.Workflow = WorkFlow;
@@ -298,11 +297,13 @@ namespace BelveNex.BPAServer
             theInfo.Status = ResumeFromFailure ? WorkFlowItemExecutionStatus.ResumedFromFailure : WorkFlowItemExecutionStatus.Queued;
             theRun.Info = theInfo;
 
-            if (!ValidateOperation(WorkFlow, User.ID, ItemPermissionType.Run) || !DoesConstructMeetServerStaging(WorkFlow))
+            if (!ValidateOperation(theStoredWorkflow ?? WorkFlow, User.ID, ItemPermissionType.Run) || !DoesConstructMeetServerStaging(theStoredWorkflow ?? WorkFlow))
             {
                 m_LoggingManager.LogConstructBlockedEvent(theInfo.Clone(), "The user may not run this Workflow, or it does not meet the server's staging.", (int)AutomationObjectRunResultType.Failed, ReportingConnectionID);
                 return theInstanceIDs;
             }
+            if (theStoredWorkflow == null)
+                m_DataManager.CreateRecord(WorkFlow);
 
             WorkflowPropertiesConstruct theProperties = GetCompositeWorkflowProperties(WorkFlow.ID, InfoManagerConstants.SERVER_PROPERTIES_ID, null);
             foreach (WorkFlowItemConstruct theItem in WorkFlow.Items)

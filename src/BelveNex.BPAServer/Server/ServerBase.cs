@@ -732,7 +732,7 @@ namespace BelveNex.BPAServer
                             }
                         }
                     }
-                    else if (oracleException.Message.StartsWith("ORA-1017:"))
+                    else if (oracleException.Message.StartsWith("ORA-01017:"))
                     {
                         if (!bDatabaseReportLogged)
                         {

@@ -1552,52 +1552,52 @@ namespace BelveNex.BPAServer
             switch (AgentType)
             {
                 case ClientType.TaskAgent:
-                    generalEvent.EventType = GeneralEventCode.TaskAgentLogInFailure;
+                    generalEvent.EventType = GeneralEventCode.TaskAgentDisconnected;
                     generalEvent.EventText = $"Task agent '{AgentName}' disconnected from machine '{MachineName}' (IP: {ClientIP})";
                     generalEvent.Data = string.Format("SessionID:{0}|IP:{1}|AgentID:{2}|MachineName:{3}", SessionID, ClientIP, Agent.ID, MachineName);
                     break;
                 case ClientType.ProcessAgent:
-                    generalEvent.EventType = GeneralEventCode.ProcessAgentLoginFailure;
-                    generalEvent.EventText = $"Process agent '{AgentName}' connected from machine '{MachineName}' (IP: {ClientIP})";
+                    generalEvent.EventType = GeneralEventCode.ProcessAgentDisconnected;
+                    generalEvent.EventText = $"Process agent '{AgentName}' disconnected from machine '{MachineName}' (IP: {ClientIP})";
                     generalEvent.Data = string.Format("SessionID:{0}|IP:{1}|AgentID:{2}|MachineName:{3}", SessionID, ClientIP, Agent.ID, MachineName);
                     break;
                 case ClientType.ManagementConsole:
-                    generalEvent.EventType = GeneralEventCode.ManagementConsoleLogInFailure;
+                    generalEvent.EventType = GeneralEventCode.ManagementConsoleLogOut;
                     generalEvent.EventText = $"User '{UserName}' logged out from a Management Console on machine '{MachineName}' (IP: {ClientIP})";
                     generalEvent.Data = string.Format("SessionID:{0}|IP:{1}|User:{2}|MachineName:{3}|OSUser:{4}", SessionID, ClientIP, UserName, MachineName, OSUser);
                     break;
                 case ClientType.WebManagementConsole:
-                    generalEvent.EventType = GeneralEventCode.WebManagementConsoleLogInFailure;
+                    generalEvent.EventType = GeneralEventCode.WebManagementConsoleLogOut;
                     generalEvent.EventText = $"User '{UserName}' logged out from a Web Management Console on machine '{MachineName}' (IP: {ClientIP})";
                     generalEvent.Data = string.Format("SessionID:{0}|IP:{1}|User:{2}|MachineName:{3}|OSUser:{4}", SessionID, ClientIP, UserName, MachineName, OSUser);
                     break;
                 case ClientType.WorkflowDesigner:
-                    generalEvent.EventType = GeneralEventCode.WorkflowDesignerLogInFailure;
+                    generalEvent.EventType = GeneralEventCode.WorkflowDesignerLogOut;
                     generalEvent.EventText = $"User '{UserName}' logged out from a Workflow Designer on machine '{MachineName}' (IP: {ClientIP})";
                     generalEvent.Data = string.Format("SessionID:{0}|IP:{1}|User:{2}|MachineName:{3}|OSUser:{4}", SessionID, ClientIP, UserName, MachineName, OSUser);
                     break;
                 case ClientType.Skybot:
-                    generalEvent.EventType = GeneralEventCode.SkybotLogInFailure;
+                    generalEvent.EventType = GeneralEventCode.SkybotLogOut;
                     generalEvent.EventText = $"User '{UserName}' logged out from Skybot on machine '{MachineName}' (IP: {ClientIP})";
                     generalEvent.Data = string.Format("SessionID:{0}|IP:{1}|User:{2}|MachineName:{3}|OSUser:{4}", SessionID, ClientIP, UserName, MachineName, OSUser);
                     break;
                 case ClientType.InterMapper:
-                    generalEvent.EventType = GeneralEventCode.InterMapperLogInFailure;
+                    generalEvent.EventType = GeneralEventCode.InterMapperLogOut;
                     generalEvent.EventText = $"User '{UserName}' logged out from InterMapper on machine '{MachineName}' (IP: {ClientIP})";
                     generalEvent.Data = string.Format("SessionID:{0}|IP:{1}|User:{2}|MachineName:{3}|OSUser:{4}", SessionID, ClientIP, UserName, MachineName, OSUser);
                     break;
                 case ClientType.ScheduleEnterprise:
-                    generalEvent.EventType = GeneralEventCode.ScheduleEnterpriseLogInFailure;
+                    generalEvent.EventType = GeneralEventCode.ScheduleEnterpriseLogOut;
                     generalEvent.EventText = $"User '{UserName}' logged out from Schedule Enterprise on machine '{MachineName}' (IP: {ClientIP})";
                     generalEvent.Data = string.Format("SessionID:{0}|IP:{1}|User:{2}|MachineName:{3}|OSUser:{4}", SessionID, ClientIP, UserName, MachineName, OSUser);
                     break;
                 case ClientType.AMExecute:
-                    generalEvent.EventType = GeneralEventCode.ProcessHubLogInFailure;
-                    generalEvent.EventText = $"User '{UserName}' logged in from an AMExecute on machine '{MachineName}' (IP: {ClientIP})";
+                    generalEvent.EventType = GeneralEventCode.ProcessHubLogOut;
+                    generalEvent.EventText = $"User '{UserName}' logged out from an AMExecute on machine '{MachineName}' (IP: {ClientIP})";
                     generalEvent.Data = string.Format("SessionID:{0}|IP:{1}|User:{2}|MachineName:{3}|OSUser:{4}", SessionID, ClientIP, UserName, MachineName, OSUser);
                     break;
                 default:
-                    generalEvent.EventType = GeneralEventCode.AttemptedLogin;
+                    generalEvent.EventType = GeneralEventCode.AnyLogOut;
                     generalEvent.EventText = string.Format(ResourceStrings.LoggingStrings.AConnectionFromIPWasClosed, ClientIP);
                     break;
             }
@@ -2014,7 +2014,7 @@ namespace BelveNex.BPAServer
             Instance.UserName = ItemInstanceInfo.UserName;
             Instance.ManuallyRun = !string.IsNullOrEmpty(ItemInstanceInfo.UserID);
             Instance.Triggered = !Instance.ManuallyRun;
-            if (Instance.ConstructType == ConstructType.WorkFlow)
+            if (Instance.ConstructType == ConstructType.WorkFlow && construct != null)
             {
                 WorkFlowConstruct workflow = (WorkFlowConstruct)construct;
                 Instance.Scheduled = false;
