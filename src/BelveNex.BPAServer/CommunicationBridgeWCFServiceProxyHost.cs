@@ -9,6 +9,7 @@ using System.Threading;
 using BelveNex.Constructs.v11;
 using BelveNex.Utilities.v11;
 using BelveNex.Messages.WCF;
+using BelveNex.BPAServer.Communications;
 using BelveNexHub.Agent.WPF.MessageHandlers;
 
 namespace BelveNex.BPAServer

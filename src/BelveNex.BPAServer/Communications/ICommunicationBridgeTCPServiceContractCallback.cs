@@ -1,3 +1,5 @@
+namespace BelveNex.BPAServer.Communications;
+
 [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
 public interface ICommunicationBridgeTCPServiceContractCallback
 {
