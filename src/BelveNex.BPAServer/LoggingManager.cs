@@ -70,9 +70,9 @@ namespace BelveNex.BPAServer
                         {
                             lock (m_Queue)
                             {
-                                ObjectConstruct constructToBeStoreded = m_Queue[0];
+                                ObjectConstruct constructToBeStored = m_Queue[0];
                                 m_Queue.RemoveAt(0);
-                                m_DataManager.CreateRecord(constructToBeStoreded);
+                                m_DataManager.CreateRecord(constructToBeStored);
                             }
                         }
                         else
@@ -214,15 +214,15 @@ namespace BelveNex.BPAServer
 
         }
 
-        public void LogObjectConstrucAddEvent(ObjectConstruct objectConstruct, string userID, string connectionID)
+        public void LogObjectConstructAddEvent(ObjectConstruct objectConstruct, string userID, string connectionID)
         {
             if (!AllowAuditLogging()) return;
 
-            UserConstruct userContruct = GetUser(userID);
-            this.LogObjectConstrucAddEvent(objectConstruct, userContruct, connectionID);
+            UserConstruct userConstruct = GetUser(userID);
+            this.LogObjectConstructAddEvent(objectConstruct, userConstruct, connectionID);
 
         }
-        public void LogObjectConstrucAddEvent(ObjectConstruct objectConstruct, UserConstruct userConstruct, string connectionID)
+        public void LogObjectConstructAddEvent(ObjectConstruct objectConstruct, UserConstruct userConstruct, string connectionID)
         {
             if (!AllowAuditLogging()) return;
 
@@ -263,8 +263,8 @@ namespace BelveNex.BPAServer
         {
             if (!AllowAuditLogging()) return;
 
-            UserConstruct userContruct = GetUser(userID);
-            this.LogObjectConstructRemoveEvent(objectConstruct, userContruct, connectionID);
+            UserConstruct userConstruct = GetUser(userID);
+            this.LogObjectConstructRemoveEvent(objectConstruct, userConstruct, connectionID);
 
         }
         public void LogObjectConstructRemoveEvent(ObjectConstruct objectConstruct, UserConstruct userConstruct, string connectionID)
@@ -317,8 +317,8 @@ namespace BelveNex.BPAServer
         {
             if (!AllowAuditLogging()) return;
 
-            UserConstruct userContruct = GetUser(userID);
-            this.LogObjectConstructEditEvent(objectConstruct, userContruct, connectionID);
+            UserConstruct userConstruct = GetUser(userID);
+            this.LogObjectConstructEditEvent(objectConstruct, userConstruct, connectionID);
         }
         public void LogObjectConstructEditEvent(ObjectConstruct objectConstruct, UserConstruct userConstruct, string connectionID)
         {

@@ -1323,11 +1323,11 @@ namespace BelveNex.BPAServer
                     #region agent
                     case ConstructType.Agent:
                         // Delete Agent Properties
-                        ConstructCollection agentPropertiesCollection1 = m_DataManager.GetConstructsByParentID(ConstructType.AgentProperties, Construct.ID);
-                        if (agentPropertiesCollection1 != null && agentPropertiesCollection1.Count > 0)
+                        ConstructCollection agentPropertiesCollection = m_DataManager.GetConstructsByParentID(ConstructType.AgentProperties, Construct.ID);
+                        if (agentPropertiesCollection != null && agentPropertiesCollection.Count > 0)
                         {
-                            AgentPropertiesConstruct apc1 = (AgentPropertiesConstruct)agentPropertiesCollection1[0];
-                            m_DataManager.DeleteRecord(apc1.ID, apc1.Type, User.ID, true);
+                            AgentPropertiesConstruct apc = (AgentPropertiesConstruct)agentPropertiesCollection[0];
+                            m_DataManager.DeleteRecord(apc.ID, apc.Type, User.ID, true);
                         }
 
                         // Delete Any default Agent settings
@@ -1376,13 +1376,13 @@ namespace BelveNex.BPAServer
 
                     #region user
                     case ConstructType.User:
-                        ConstructCollection userGroupCollection1 = m_DataManager.GetAllConstructs(ConstructType.UserGroup);
-                        if (userGroupCollection1 != null
-                                && userGroupCollection1.Count > 0)
+                        ConstructCollection userGroupCollection = m_DataManager.GetAllConstructs(ConstructType.UserGroup);
+                        if (userGroupCollection != null
+                                && userGroupCollection.Count > 0)
                         {
-                            for (int i = 0; i < userGroupCollection1.Count; i++)
+                            for (int i = 0; i < userGroupCollection.Count; i++)
                             {
-                                UserGroupConstruct ugc = (UserGroupConstruct)userGroupCollection1[i];
+                                UserGroupConstruct ugc = (UserGroupConstruct)userGroupCollection[i];
                                 if (ugc.UserIDs.Contains(Construct.ID))
                                 {
                                     ugc.UserIDs.Remove(Construct.ID);
