@@ -67,7 +67,7 @@ namespace BelveNex.BPAServer
 		}
 
         //Event log details.
-        private string m_EventLogSourceName = "Belvenex Management Server 2022";
+        private string m_EventLogSourceName = BelvenexConstants.BPA_MANAGEMENTSERVER_NAME;
 
         //timer to ensure connection is held open (until long-term heartbeat is implemented for signalar)
         private Timer m_ChannelKeepAliveTimer = null;

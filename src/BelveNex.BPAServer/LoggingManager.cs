@@ -1902,7 +1902,7 @@ namespace BelveNex.BPAServer
             exec.ConstructID = ItemInstanceInfo.ConstructID;
             exec.TransactionID = ItemInstanceInfo.TransactionID;
             exec.AgentID = ItemInstanceInfo.AgentID;
-            if (ItemInstanceInfo.WorkflowName == "This is a meta workflow")
+            if (ItemInstanceInfo.WorkflowName == BelvenexConstants.META_WORKFLOW_NAME)
                 exec.WorkflowInstanceID = string.Empty;
             exec.UserID = ItemInstanceInfo.UserID;
             exec.ResultCode = (int)BelvenexConstants.TranslateEnums(ItemInstanceInfo.Status);

@@ -39,7 +39,7 @@ namespace BelveNex.BPAServer
 
         protected ServerPropertiesConstruct m_ServerProperties;
 
-        protected string m_EventLogSourceName = "Belvenex Enterprise 2022";
+        protected string m_EventLogSourceName = BelvenexConstants.BPAServerName;
 
         protected LicensingManagerCOMWrapper m_LicenseManager = null;
         protected LicenseState m_LastLicenseState = LicenseState.Undefined;
@@ -1147,11 +1147,11 @@ namespace BelveNex.BPAServer
 
         protected virtual void LoadServerProperties()
         {
-            ServerPropertiesConstruct theServerProperties = m_DataManager.GetServerProperties("{F910794D-0969-409d-9096-BB9A5BF3D5FE}");
+            ServerPropertiesConstruct theServerProperties = m_DataManager.GetServerProperties(InfoManagerConstants.SERVER_PROPERTIES_ID);
             if (theServerProperties == null)
             {
                 theServerProperties = new ServerPropertiesConstruct();                
-                theServerProperties.ID = "{F910794D-0969-409d-9096-BB9A5BF3D5FE}";
+                theServerProperties.ID = InfoManagerConstants.SERVER_PROPERTIES_ID;
                 m_DataManager.CreateRecord(theServerProperties);
             }
 
@@ -1331,7 +1331,7 @@ namespace BelveNex.BPAServer
                         }
 
                         // Delete Any default Agent settings
-                        ConstructCollection defaultAgentCollection = m_DataManager.GetConstructsByParentID(ConstructType.WorkflowProperties, "{F910794D-0969-409d-9096-BB9A5BF3D5FE}");
+                        ConstructCollection defaultAgentCollection = m_DataManager.GetConstructsByParentID(ConstructType.WorkflowProperties, InfoManagerConstants.SERVER_PROPERTIES_ID);
                         if (defaultAgentCollection != null && defaultAgentCollection.Count > 0)
                         {
                             WorkflowPropertiesConstruct defaultAgentWPC = (WorkflowPropertiesConstruct)defaultAgentCollection[0];
@@ -3177,7 +3177,7 @@ namespace BelveNex.BPAServer
             {
                 lock (SyncServerProperties)
                 {
-                    theServerProperties = m_DataManager.GetServerProperties("{F910794D-0969-409d-9096-BB9A5BF3D5FE}");
+                    theServerProperties = m_DataManager.GetServerProperties(InfoManagerConstants.SERVER_PROPERTIES_ID);
                 }
             }, Tasks.TaskCreationOptions.PreferFairness);
 
