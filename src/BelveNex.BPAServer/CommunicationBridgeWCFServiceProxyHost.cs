@@ -69,7 +69,7 @@ namespace BelveNex.BPAServer
         //Event log details.
         private string m_EventLogSourceName = BelvenexConstants.BPA_MANAGEMENTSERVER_NAME;
 
-        //timer to ensure connection is held open (until long-term heartbeat is implemented for signalar)
+        //timer to ensure connection is held open (until long-term heartbeat is implemented for SignalR)
         private Timer m_ChannelKeepAliveTimer = null;
 		#endregion
 		#region PROPERTIES
@@ -313,7 +313,7 @@ namespace BelveNex.BPAServer
 
 			foreach (OperationDescription OpDescription in Proxy.Endpoint.Contract.Operations)
 			{
-				DataContractSerializerOperationBehavior DataContractBehavior = OpDescription.Behaviors.Find<DataContractSerializerOperationBehavior>() as DataContractSerializerOperationBehavior;
+				DataContractSerializerOperationBehavior DataContractBehavior = OpDescription.Behaviors.Find<DataContractSerializerOperationBehavior>();
 
 				if (DataContractBehavior != null)
 				{

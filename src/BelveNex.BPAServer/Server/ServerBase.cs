@@ -15,7 +15,6 @@ using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.Threading;
 using System.IO;
-using FrameworkWCF = System.ServiceModel;
 using BelveNex.BPAServer.ResourceStrings;
 using Tasks = System.Threading.Tasks;
 using System.Collections;
@@ -2365,7 +2364,7 @@ namespace BelveNex.BPAServer
                                 {
                                     //we will remove excluion period objects from the workflow that
                                     //remove exclusions from elsewhere for this execution
-                                    ExclusionPeriod ep = (ExclusionPeriod)ExclusionsForWorkflow[i];
+                                    ExclusionPeriod ep = ExclusionsForWorkflow[i];
                                     if (!string.IsNullOrEmpty(ep.RemoveID))
                                     {
                                         //remove from current set
@@ -2374,7 +2373,7 @@ namespace BelveNex.BPAServer
                                         //remove from composite
                                         for (int j = 0; j < aggregateExclusions.Count; j++)
                                         {
-                                            ExclusionPeriod compositeEP = (ExclusionPeriod)aggregateExclusions[j];
+                                            ExclusionPeriod compositeEP = aggregateExclusions[j];
                                             if (ep.RemoveID == compositeEP.ID)
                                             {
                                                 aggregateExclusions.RemoveAt(j);
@@ -2409,7 +2408,7 @@ namespace BelveNex.BPAServer
                                 {
                                     //we will remove excluion period objects from the construct that
                                     //remove exclusions from elsewhere for this execution
-                                    ExclusionPeriod ep = (ExclusionPeriod)ExclusionsForConstruct[i];
+                                    ExclusionPeriod ep = ExclusionsForConstruct[i];
                                     if (!string.IsNullOrEmpty(ep.RemoveID))
                                     {
                                         //remove from current set
@@ -2418,7 +2417,7 @@ namespace BelveNex.BPAServer
                                         //remove from composite
                                         for (int j = 0; j < aggregateExclusions.Count; j++)
                                         {
-                                            ExclusionPeriod compositeEP = (ExclusionPeriod)aggregateExclusions[j];
+                                            ExclusionPeriod compositeEP = aggregateExclusions[j];
                                             if (ep.RemoveID == compositeEP.ID)
                                             {
                                                 aggregateExclusions.RemoveAt(j);
