@@ -25,9 +25,7 @@ namespace BelveNex.BPAServer
                 var folderName = "Belvenex";
                 var configFilename = "s_init.cpc";
 
-                var configPath = Path.Combine(appDataPath, folderName, configFilename);
-
-                return configPath;
+                return Path.Combine(appDataPath, folderName, configFilename);
             }
         }
         public static string ServerPrefsDataFilename => Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData), BelvenexConstants.ProductFolderPath, "ServerPrefs.xml");

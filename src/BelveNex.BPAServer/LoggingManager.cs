@@ -160,11 +160,7 @@ namespace BelveNex.BPAServer
 
         private InstanceConstruct GetInstance(RunningWorkflowItemInstanceInfo ItemInstanceInfo, string InstanceID)
         {
-            InstanceConstruct instance = null;
-
-            instance = m_DataManager.GetInstance(InstanceID);
-
-            return instance;
+            return m_DataManager.GetInstance(InstanceID);
         }
 
 

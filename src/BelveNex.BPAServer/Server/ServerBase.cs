@@ -1109,16 +1109,12 @@ namespace BelveNex.BPAServer
 
         protected string LookupSchemaVersion(DbConnection theConnection, DbCommand theCommand, string theQuery)
         {
-            string returnString = null;
-
             theConnection.Open();
             theCommand.Connection = theConnection;
             theCommand.CommandText = theQuery;
 
             // get the schema version
-            returnString = (string)theCommand.ExecuteScalar();
-
-            return returnString;
+            return (string)theCommand.ExecuteScalar();
         }
 
         private static string MaskConnectionString(string connectionString)
@@ -3972,8 +3968,7 @@ namespace BelveNex.BPAServer
         protected ConstructCollection AgentServerSuite_OnGetAllAgents()
         {
             //get all regardless of status so that calling method can decide that reg'd but not ready to listen
-            ConstructCollection returnCollection = m_DataManager.GetAllConstructs(ConstructType.Agent);
-            return returnCollection;
+            return m_DataManager.GetAllConstructs(ConstructType.Agent);
         }
     }   
 }
