@@ -53,7 +53,7 @@ namespace BelveNex.BPAServer
                 ServicePointManager.SecurityProtocol |= (SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13);
 
                 XmlDictionaryReaderQuotas QuotasForReadingElements = new XmlDictionaryReaderQuotas();
-                QuotasForReadingElements.MaxStringContentLength = 104857600;
+                QuotasForReadingElements.MaxStringContentLength = MAXRECEIVEDMESSAGESIZE_MEGABYTES * 1024 * 1024;
 
                 //========================setup tcp/ip service===============================================
                 //smart client communication port
@@ -70,7 +70,7 @@ namespace BelveNex.BPAServer
 
                 m_TCPServiceHost = new ServiceHost(m_ServiceInstance, new Uri[] { BaseTCPUri });
                 NetTcpBinding tcp = new NetTcpBinding();
-                tcp.MaxReceivedMessageSize = 104857600;
+                tcp.MaxReceivedMessageSize = MAXRECEIVEDMESSAGESIZE_MEGABYTES * 1024 * 1024;
                 tcp.ReceiveTimeout = new TimeSpan(24, 0, 0, 0, 0);
                 tcp.ReaderQuotas = QuotasForReadingElements;
                 tcp.MaxBufferPoolSize = int.MaxValue;
@@ -119,8 +119,7 @@ namespace BelveNex.BPAServer
                 }
 
                 // throttle settings
-                ServiceThrottlingBehavior throttle = null;
-                throttle = m_TCPServiceHost.Description.Behaviors.Find<ServiceThrottlingBehavior>();
+                ServiceThrottlingBehavior throttle = m_TCPServiceHost.Description.Behaviors.Find<ServiceThrottlingBehavior>();
                 if (throttle == null)
                 {
                     throttle = new ServiceThrottlingBehavior();
