@@ -31,6 +31,7 @@ namespace BelveNex.BPAServer
         #region Properties
 
         public CommunicationBridgeWCFService ServiceInstance { set { m_ServiceInstance = value; } }
+        public CommunicationState HostState { get { return m_TCPServiceHost != null ? m_TCPServiceHost.State : CommunicationState.Faulted; } }
 
         #endregion Properties
 

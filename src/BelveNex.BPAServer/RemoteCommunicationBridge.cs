@@ -33,6 +33,8 @@ namespace BelveNex.BPAServer
                         ret = true;
                     }
                 }
+                if (m_ServiceHost != null && m_ServiceHost.HostState == System.ServiceModel.CommunicationState.Opened)
+                    ret = true;
                 return ret;
 
             }

@@ -56,7 +56,7 @@ namespace BPAServer.Tests
         public void TheManagementServerRunsWorkflowsOnTheExecutionServerAndReceivesItsEvents()
         {
             int thePort = TestDatabase.FreePort();
-            StartServer(new ExecutionServer(), ServerType.executionServer, thePort);
+            Assert.True(StartServer(new ExecutionServer(), ServerType.executionServer, thePort).Connected);
             ManagementServer theManagementServer = new ManagementServer();
             RemoteCommunicationBridge theBridge = StartServer(theManagementServer, ServerType.managementServer, thePort);
             theManagementServer.AddClientConnection("C1", ClientType.ManagementConsole);
