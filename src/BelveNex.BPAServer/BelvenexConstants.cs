@@ -96,6 +96,8 @@ namespace BelveNex.BPAServer
                     return WorkFlowItemExecutionStatus.Paused;
                 case AutomationObjectRunResultType.PassedWithByPassedException:
                     return WorkFlowItemExecutionStatus.PassedWithByPassedException;
+                case AutomationObjectRunResultType.NotConnected:
+                    return WorkFlowItemExecutionStatus.NotConnected;
                 case AutomationObjectRunResultType.Unknown:
                 default:
                     return WorkFlowItemExecutionStatus.Unknown;

@@ -1349,12 +1349,12 @@ namespace BelveNex.BPAServer
                 case ClientType.TaskAgent:
                     generalEvent.EventType = GeneralEventCode.TaskAgentConnected;
                     generalEvent.EventText = $"Task agent '{AgentName}' connected from machine '{MachineName}' (IP: {ClientIP})";
-                    generalEvent.Data = string.Format("SessionID:{0}|IP:{1}|AgentID:{2}|MachineName:{3}", SessionID, ClientIP, Agent.ID, MachineName);
+                    generalEvent.Data = string.Format("SessionID:{0}|IP:{1}|AgentID:{2}|MachineName:{3}", SessionID, ClientIP, Agent?.ID, MachineName);
                     break;
                 case ClientType.ProcessAgent:
                     generalEvent.EventType = GeneralEventCode.ProcessAgentConnected;
                     generalEvent.EventText = $"Process agent '{AgentName}' connected from machine '{MachineName}' (IP: {ClientIP})";
-                    generalEvent.Data = string.Format("SessionID:{0}|IP:{1}|AgentID:{2}|MachineName:{3}", SessionID, ClientIP, Agent.ID, MachineName);
+                    generalEvent.Data = string.Format("SessionID:{0}|IP:{1}|AgentID:{2}|MachineName:{3}", SessionID, ClientIP, Agent?.ID, MachineName);
                     break;
                 case ClientType.ManagementConsole:
                     generalEvent.EventType = GeneralEventCode.ManagementConsoleLogIn;
@@ -1550,12 +1550,12 @@ namespace BelveNex.BPAServer
                 case ClientType.TaskAgent:
                     generalEvent.EventType = GeneralEventCode.TaskAgentDisconnected;
                     generalEvent.EventText = $"Task agent '{AgentName}' disconnected from machine '{MachineName}' (IP: {ClientIP})";
-                    generalEvent.Data = string.Format("SessionID:{0}|IP:{1}|AgentID:{2}|MachineName:{3}", SessionID, ClientIP, Agent.ID, MachineName);
+                    generalEvent.Data = string.Format("SessionID:{0}|IP:{1}|AgentID:{2}|MachineName:{3}", SessionID, ClientIP, Agent?.ID, MachineName);
                     break;
                 case ClientType.ProcessAgent:
                     generalEvent.EventType = GeneralEventCode.ProcessAgentDisconnected;
                     generalEvent.EventText = $"Process agent '{AgentName}' disconnected from machine '{MachineName}' (IP: {ClientIP})";
-                    generalEvent.Data = string.Format("SessionID:{0}|IP:{1}|AgentID:{2}|MachineName:{3}", SessionID, ClientIP, Agent.ID, MachineName);
+                    generalEvent.Data = string.Format("SessionID:{0}|IP:{1}|AgentID:{2}|MachineName:{3}", SessionID, ClientIP, Agent?.ID, MachineName);
                     break;
                 case ClientType.ManagementConsole:
                     generalEvent.EventType = GeneralEventCode.ManagementConsoleLogOut;
@@ -1838,7 +1838,7 @@ namespace BelveNex.BPAServer
 
             SpecificLogging(generalEvent);
 
-            if (generalEvent != null)
+            if (generalEvent.EventType != GeneralEventCode.Unknown)
             {
                 if (Tx)
                 {
@@ -2184,39 +2184,48 @@ namespace BelveNex.BPAServer
 
         public void AddDefaultSubscription(string ConnectionID)
         {
-            if (!m_Subscriptions.ContainsKey(ConnectionID))
+            lock (m_Subscriptions)
             {
-                Subscription sub = new Subscription();
-                sub.ConnectionID = ConnectionID;
-                sub.GeneralEventSubscriptionType = EventSubscriptionTypes.Mine;
-                sub.AuditEventSubscriptionType = EventSubscriptionTypes.None;
-                sub.ExecutionEventSubscriptionType = EventSubscriptionTypes.None;
-                m_Subscriptions.Add(ConnectionID, sub);
+                if (!m_Subscriptions.ContainsKey(ConnectionID))
+                {
+                    Subscription sub = new Subscription();
+                    sub.ConnectionID = ConnectionID;
+                    sub.GeneralEventSubscriptionType = EventSubscriptionTypes.Mine;
+                    sub.AuditEventSubscriptionType = EventSubscriptionTypes.None;
+                    sub.ExecutionEventSubscriptionType = EventSubscriptionTypes.None;
+                    m_Subscriptions.Add(ConnectionID, sub);
+                }
             }
         }
 
         public void RemoveSubscription(string ConnectionID)
         {
-            if (m_Subscriptions.ContainsKey(ConnectionID))
-                m_Subscriptions.Remove(ConnectionID);
+            lock (m_Subscriptions)
+            {
+                if (m_Subscriptions.ContainsKey(ConnectionID))
+                    m_Subscriptions.Remove(ConnectionID);
+            }
         }
 
         public void ModifySubscription(string ConnectionID, BelveNex.Messages.WCF.EventTypes theEventType, EventSubscriptionTypes theSubscriptionType)
         {
-            if (m_Subscriptions.ContainsKey(ConnectionID))
+            lock (m_Subscriptions)
             {
-                Subscription sub = m_Subscriptions[ConnectionID];
-                switch (theEventType)
+                if (m_Subscriptions.ContainsKey(ConnectionID))
                 {
-                    case BelveNex.Messages.WCF.EventTypes.GeneralEvent:
-                        sub.GeneralEventSubscriptionType = theSubscriptionType;
-                        break;
-                    case BelveNex.Messages.WCF.EventTypes.AuditEvent:
-                        sub.AuditEventSubscriptionType = theSubscriptionType;
-                        break;
-                    case BelveNex.Messages.WCF.EventTypes.ExecutionEvent:
-                        sub.ExecutionEventSubscriptionType = theSubscriptionType;
-                        break;
+                    Subscription sub = m_Subscriptions[ConnectionID];
+                    switch (theEventType)
+                    {
+                        case BelveNex.Messages.WCF.EventTypes.GeneralEvent:
+                            sub.GeneralEventSubscriptionType = theSubscriptionType;
+                            break;
+                        case BelveNex.Messages.WCF.EventTypes.AuditEvent:
+                            sub.AuditEventSubscriptionType = theSubscriptionType;
+                            break;
+                        case BelveNex.Messages.WCF.EventTypes.ExecutionEvent:
+                            sub.ExecutionEventSubscriptionType = theSubscriptionType;
+                            break;
+                    }
                 }
             }
         }

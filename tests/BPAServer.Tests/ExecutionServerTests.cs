@@ -6,6 +6,7 @@ using BelveNex.Constructs.v11;
 using BelveNex.Constructs.v11.Licensing;
 using BelveNex.Licensing;
 using BelveNex.Messages.WCF;
+using BelveNex.Utilities.v11;
 using Xunit;
 
 namespace BPAServer.Tests
@@ -167,6 +168,25 @@ namespace BPAServer.Tests
 
             LocalServers.LicenseAuditTracking(TriggerType.Time_and_Date);
             Assert.Equal(new[] { "TR1" }, m_Servers.Bridge.GetTriggersAssignedToAgentRequested(LocalServers.AgentID).Select(theTrigger => theTrigger.ID));
+        }
+
+        [Fact]
+        public void OwnPropertiesOverrideTheServersOnlyWhereSpecifiedAndInheritNothing()
+        {
+            m_Servers.Store.CreateRecord(new WorkflowPropertiesConstruct { ID = "WP1", ParentID = InfoManagerConstants.SERVER_PROPERTIES_ID, Timeout = 5 });
+            m_Servers.Store.CreateRecord(new WorkflowPropertiesConstruct { ID = "WP2", ParentID = "W1", Timeout = 9, TimeoutPropertiesSpecified = true });
+            WorkflowPropertiesConstruct theWorkflowProperties = m_Servers.ExecutionServer.GetCompositeWorkflowProperties("W1", InfoManagerConstants.SERVER_PROPERTIES_ID, null);
+            Assert.Equal(9, theWorkflowProperties.Timeout);
+            Assert.Equal(string.Empty, theWorkflowProperties.TimeoutPropertiesInheritancePath);
+            Assert.NotEqual(string.Empty, theWorkflowProperties.PriorityPropertiesInheritancePath);
+
+            m_Servers.Store.CreateRecord(new TaskPropertiesConstruct { ID = "TP1", ParentID = InfoManagerConstants.SERVER_PROPERTIES_ID, TaskExecutionSpeed = 3, CanStopTask = true });
+            m_Servers.Store.CreateRecord(new TaskPropertiesConstruct { ID = "TP2", ParentID = "T1", MaxTaskInstances = 4, TaskExecutionSpeed = 8, PriorityPropertiesSpecified = true });
+            TaskPropertiesConstruct theTaskProperties = m_Servers.ExecutionServer.GetCompositeTaskProperties("T1", null, null, InfoManagerConstants.SERVER_PROPERTIES_ID, null);
+            Assert.Equal(4, theTaskProperties.MaxTaskInstances);
+            Assert.Equal(3, theTaskProperties.TaskExecutionSpeed);
+            Assert.True(theTaskProperties.CanStopTask);
+            Assert.Equal(string.Empty, theTaskProperties.PriorityPropertiesInheritancePath);
         }
 
         [Fact]

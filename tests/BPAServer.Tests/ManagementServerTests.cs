@@ -71,5 +71,20 @@ namespace BPAServer.Tests
 
             Assert.Equal(1L, Convert.ToInt64(m_Servers.Database.Scalar("SELECT COUNT(*) FROM belvenexconstructs WHERE ConstructData LIKE '%<EventType>ManagementConsoleLogOut</EventType>%'")));
         }
+
+        [Fact]
+        public void AgentSessionsWithNoKnownAgentAreAuditedAndAuditsOfNoConstructAreNot()
+        {
+            LocalServers.LicenseAuditTracking();
+            m_Servers.ManagementServer.ModifySubscription("SUBSCRIBED", EventTypes.AuditEvent, EventSubscriptionTypes.All);
+            LoggingManager theLoggingManager = new LoggingManager { DataManager = m_Servers.Store, CommBridge = m_Servers.Bridge };
+
+            theLoggingManager.LogClientConnect(ClientType.TaskAgent, null, "S1", "127.0.0.1", null, "PC1", "bob");
+            theLoggingManager.LogClientDisconnect(ClientType.TaskAgent, null, "S1", "127.0.0.1", null, "PC1", "bob");
+            theLoggingManager.LogMoveEvent(null, null, null, new UserConstruct { ID = "U1", Name = "bob" }, "S1");
+
+            Assert.Equal(2L, Convert.ToInt64(m_Servers.Database.Scalar("SELECT COUNT(*) FROM belvenexconstructs WHERE ConstructData LIKE '%<EventType>TaskAgent%</EventType>%'")));
+            Assert.Empty(m_Servers.ManagementServer.QueryMessageQueue("SUBSCRIBED").NotifyOfGeneralEventLoggedMessages);
+        }
     }
 }

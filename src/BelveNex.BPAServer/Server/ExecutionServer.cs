@@ -379,7 +379,8 @@ namespace BelveNex.BPAServer
                 return;
 
             SetStatus(theRun, theRun.Items[theIndex], WorkFlowItemExecutionStatus.Stopped);
-            theRun.Items.RemoveAt(theIndex);
+            lock (m_Runs)
+                theRun.Items.RemoveAt(theIndex);
             Advance(theRun);
         }
 

@@ -1475,7 +1475,8 @@ namespace BelveNex.BPAServer
             for (int count = 0; count < foldersCC.Count; count++)
             {
                 FolderConstruct fc = (FolderConstruct)foldersCC[count];
-                DeleteConstruct(fc, User, ConnectionID);
+                if (!DeleteConstruct(fc, User, ConnectionID))
+                    throw new InvalidOperationException("Could not delete " + fc.Name);
             }
 
             // Phase II - Delete tasks
@@ -1484,7 +1485,8 @@ namespace BelveNex.BPAServer
             for (int count = 0; count < tasksCC.Count; count++)
             {
                 TaskConstruct tc = (TaskConstruct)tasksCC[count];
-                DeleteConstruct(tc, User, ConnectionID);
+                if (!DeleteConstruct(tc, User, ConnectionID))
+                    throw new InvalidOperationException("Could not delete " + tc.Name);
             }
 
             // Phase III - Delete Workflows
@@ -1493,7 +1495,8 @@ namespace BelveNex.BPAServer
             for (int count = 0; count < workflowsCC.Count; count++)
             {
                 WorkFlowConstruct wfc = (WorkFlowConstruct)workflowsCC[count];
-                DeleteConstruct(wfc, User, ConnectionID);
+                if (!DeleteConstruct(wfc, User, ConnectionID))
+                    throw new InvalidOperationException("Could not delete " + wfc.Name);
             }
 
             // Phase IV - Delete triggers
@@ -1502,7 +1505,8 @@ namespace BelveNex.BPAServer
             for (int count = 0; count < triggersCC.Count; count++)
             {
                 TriggerConstruct tc = (TriggerConstruct)triggersCC[count];
-                DeleteConstruct(tc, User, ConnectionID);
+                if (!DeleteConstruct(tc, User, ConnectionID))
+                    throw new InvalidOperationException("Could not delete " + tc.Name);
             }
 
             //Phase V - Delete Users
@@ -1511,7 +1515,8 @@ namespace BelveNex.BPAServer
             for (int count = 0; count < usersCC.Count; count++)
             {
                 UserConstruct uc = (UserConstruct)usersCC[count];
-                DeleteConstruct(uc, User, ConnectionID);
+                if (!DeleteConstruct(uc, User, ConnectionID))
+                    throw new InvalidOperationException("Could not delete " + uc.Name);
             }
 
             //Phase VI - Delete User Groups
@@ -1520,7 +1525,8 @@ namespace BelveNex.BPAServer
             for (int count = 0; count < userGroupsCC.Count; count++)
             {
                 UserGroupConstruct ugc = (UserGroupConstruct)userGroupsCC[count];
-                DeleteConstruct(ugc, User, ConnectionID);
+                if (!DeleteConstruct(ugc, User, ConnectionID))
+                    throw new InvalidOperationException("Could not delete " + ugc.Name);
             }
 
             // Phase VII - Delete Agents
@@ -1529,7 +1535,8 @@ namespace BelveNex.BPAServer
             for (int count = 0; count < agentsCC.Count; count++)
             {
                 AgentConstruct ac = (AgentConstruct)agentsCC[count];
-                DeleteConstruct(ac, User, ConnectionID);
+                if (!DeleteConstruct(ac, User, ConnectionID))
+                    throw new InvalidOperationException("Could not delete " + ac.Name);
             }
 
             //Phase VIII - Delete Agent Groups
@@ -1538,7 +1545,8 @@ namespace BelveNex.BPAServer
             for (int count = 0; count < agentGroupsCC.Count; count++)
             {
                 AgentGroupConstruct agc = (AgentGroupConstruct)agentGroupsCC[count];
-                DeleteConstruct(agc, User, ConnectionID);
+                if (!DeleteConstruct(agc, User, ConnectionID))
+                    throw new InvalidOperationException("Could not delete " + agc.Name);
             }
 
             // Phase IX - Delete Processes
@@ -1547,7 +1555,8 @@ namespace BelveNex.BPAServer
             for (int count = 0; count < processesCC.Count; count++)
             {
                 ProcessConstruct pc = (ProcessConstruct)processesCC[count];
-                DeleteConstruct(pc, User, ConnectionID);
+                if (!DeleteConstruct(pc, User, ConnectionID))
+                    throw new InvalidOperationException("Could not delete " + pc.Name);
             }
         }
  
@@ -2937,13 +2946,13 @@ namespace BelveNex.BPAServer
                         {
                             WorkflowWorkflowProperties = (WorkflowPropertiesConstruct)WorkflowPropertiesCollectionForWorkflowID[0];
 
-                            // configure inheritance to show server properties were used
-                            String serverInheritancePath = ServerStrings.SERVER_INHERITANCE_PATH;
+                            // configure the inheritance paths to show where this came from
+                            String inheritancePath = string.Empty;
 
-                            WorkflowWorkflowProperties.DefaultAgentPropertiesInheritancePath = serverInheritancePath;
-                            WorkflowWorkflowProperties.ErrorNotificationPropertiesInheritancePath = serverInheritancePath;
-                            WorkflowWorkflowProperties.TimeoutPropertiesInheritancePath = serverInheritancePath;
-                            WorkflowWorkflowProperties.PriorityPropertiesInheritancePath = serverInheritancePath;
+                            WorkflowWorkflowProperties.DefaultAgentPropertiesInheritancePath = inheritancePath;
+                            WorkflowWorkflowProperties.ErrorNotificationPropertiesInheritancePath = inheritancePath;
+                            WorkflowWorkflowProperties.TimeoutPropertiesInheritancePath = inheritancePath;
+                            WorkflowWorkflowProperties.PriorityPropertiesInheritancePath = inheritancePath;
                         }
                     }
                 }
@@ -3065,7 +3074,7 @@ namespace BelveNex.BPAServer
                 Ancestor.ConfigurationConstruct.CopyFrom(Descendant.ConfigurationConstruct);
 
                 Ancestor.SMTPPropertiesSpecified = true;
-                Ancestor.SMTPPropertiesInheritancePath += Descendant.SMTPPropertiesInheritancePath;
+                Ancestor.SMTPPropertiesInheritancePath = Descendant.SMTPPropertiesInheritancePath;
             }
 
             Ancestor.ProxyPropertiesSpecified = false;
@@ -3081,7 +3090,7 @@ namespace BelveNex.BPAServer
                 Ancestor.ProxyPropertiesSpecified = Descendant.ProxyPropertiesSpecified;
 
                 Ancestor.ProxyPropertiesSpecified = true;
-                Ancestor.ProxyPropertiesInheritancePath += Descendant.ProxyPropertiesInheritancePath;
+                Ancestor.ProxyPropertiesInheritancePath = Descendant.ProxyPropertiesInheritancePath;
             }
 
             Ancestor.StagingPropertiesSpecified = false;
@@ -3391,7 +3400,7 @@ namespace BelveNex.BPAServer
                 Ancestor.RunAsElevated = Descendant.RunAsElevated;
 
                 Ancestor.LogonPropertiesSpecified = true;
-                Ancestor.LogonPropertiesInheritancePath += Descendant.LogonPropertiesInheritancePath;
+                Ancestor.LogonPropertiesInheritancePath = Descendant.LogonPropertiesInheritancePath;
             }
 
             Ancestor.PriorityPropertiesSpecified = false;
@@ -3404,12 +3413,10 @@ namespace BelveNex.BPAServer
                 Ancestor.PriorityWaitTimeOut = Descendant.PriorityWaitTimeOut;
 
                 Ancestor.TaskFailureAction = Descendant.TaskFailureAction;
-                Ancestor.TaskExecutionSpeed = Descendant.TaskExecutionSpeed;
-                Ancestor.CanStopTask = Descendant.CanStopTask;
                 Ancestor.MaxTaskInstances = Descendant.MaxTaskInstances;
 
                 Ancestor.PriorityPropertiesSpecified = true;
-                Ancestor.PriorityPropertiesInheritancePath += Descendant.PriorityPropertiesInheritancePath;
+                Ancestor.PriorityPropertiesInheritancePath = Descendant.PriorityPropertiesInheritancePath;
             }
 
             Ancestor.ErrorNotificationPropertiesSpecified = false;
@@ -3434,7 +3441,7 @@ namespace BelveNex.BPAServer
 	            Ancestor.CanStopTask = Descendant.CanStopTask;
 
             	Ancestor.ExecutionPropertiesSpecified = true;
-            	Ancestor.ExecutionPropertiesInheritancePath += Descendant.ExecutionPropertiesInheritancePath;
+            	Ancestor.ExecutionPropertiesInheritancePath = Descendant.ExecutionPropertiesInheritancePath;
             }
  
             Ancestor.IsolationPropertiesSpecified = false;
@@ -3445,7 +3452,7 @@ namespace BelveNex.BPAServer
                 Ancestor.IsolationOverride = Descendant.IsolationOverride;
 
                 Ancestor.IsolationPropertiesSpecified = true;
-                Ancestor.IsolationPropertiesInheritancePath += Descendant.IsolationPropertiesInheritancePath;
+                Ancestor.IsolationPropertiesInheritancePath = Descendant.IsolationPropertiesInheritancePath;
             }
 
             // Lineage info
